@@ -1,0 +1,193 @@
+using System;
+using System.Data;
+using System.Threading;
+using System.Windows.Forms;
+using System.Collections.Generic;
+using System.IO;
+
+namespace FASTqProcessor
+{
+    /// <summary>
+    /// Static helpers that split FASTQ reads by barcode into a read file and a barcode file, and
+    /// load FASTQ files into DataTables.
+    /// </summary>
+    class QiimeData
+    {
+        /// <summary>
+        /// One static lock shared by every call, so concurrent callers writing to the same pair of
+        /// writers cannot interleave the four-line records.
+        /// </summary>
+        static ReaderWriterLock locker = new ReaderWriterLock();
+        public static int progress = 0;
+        /// <summary>
+        /// Reads the file as strict four-line records (header, sequence, comment, quality); a
+        /// record cut short at end of file leaves null lines and throws. seqCount must be the
+        /// expected record count, used only for progress.
+        /// </summary>
+        public static bool GetQiimeData(string FastqFile, List<Barcode> lstBarcodes, List<string> LinkerPrimers, StreamWriter swRead, StreamWriter swBC, int seqCount)
+        {
+            bool seqWritten = false;
+            FileStream fs = new FileStream(FastqFile, FileMode.Open);
+            BufferedStream bs = new BufferedStream(fs);
+            StreamReader sr = new StreamReader(bs);
+            string SeqString = null;
+            string comBC = null;
+            int counter = 0;
+            // Progress is a static field, so two files processed at once overwrite each other's
+            // percentage.
+            progress = 0;
+            while (!sr.EndOfStream)
+            {
+                SeqString = sr.ReadLine();
+                Sequence seq = Sequence.MakeSeq(SeqString, "R1");
+                seq.SeqData = sr.ReadLine();
+                seq.SeqComment = sr.ReadLine();
+                seq.SeqQuality = sr.ReadLine();
+                // Needs a quality line of at least 8 characters, or Substring throws; the value is
+                // replaced whenever a barcode matches.
+                seq.BCQuality = seq.SeqQuality.Substring(0, 8);
+                // go thru list of barcode objects
+                foreach (Barcode bc in lstBarcodes)
+                {
+                    // The forward test below does not depend on the linker, so a read starting
+                    // with a barcode is trimmed and written once per linker, and each pass trims
+                    // the already trimmed data again.
+                    foreach(string linker in LinkerPrimers)
+                    {
+                        // Barcode plus linker, reverse-complemented, is what a read from the other
+                        // strand ends with; with barcode "ACGT" and linker "GG" the read must end
+                        // with "CCACGT".
+                        comBC = bc.BarcodeSequence + linker;
+                        if (seq.SeqData.StartsWith(bc.BarcodeSequence))
+                        {
+                            seq.SeqData = seq.SeqData.Substring(bc.BarcodeSequence.Length);
+                            seq.SeqQuality = seq.SeqQuality.Substring(bc.BarcodeSequence.Length);
+                            seq.Barcode = bc.BarcodeSequence;
+                            // Taken after the barcode was cut from the quality, so this holds the
+                            // quality of the first bases after the barcode, not of the barcode
+                            // itself.
+                            seq.BCQuality = seq.SeqQuality.Substring(0, bc.BarcodeSequence.Length);
+                            // write out sequence 
+                            seqWritten = WriteSequence(seq, swRead, swBC);
+                        }
+                        else if (seq.SeqData.EndsWith(RevAndComp.ReverseAndComplement(comBC)))
+                        {
+                            // Flips the read into forward orientation so the barcode sits at the
+                            // start, then drops the barcode length from the front.
+                            seq.SeqData = RevAndComp.ReverseAndComplement(seq.SeqData).Substring(bc.BarcodeSequence.Length);
+                            // Quality is only reversed, not complemented, to stay aligned base for
+                            // base with the flipped sequence.
+                            seq.SeqQuality = RevAndComp.ReverseString(seq.SeqQuality).Substring(bc.BarcodeSequence.Length);
+                            seq.Barcode = bc.BarcodeSequence;
+                            seq.BCQuality = RevAndComp.ReverseString(seq.SeqQuality).Substring(0, bc.BarcodeSequence.Length);
+                            // write out sequence 
+                            seqWritten = WriteSequence(seq, swRead, swBC);
+                        }
+                    }
+                }
+                counter++;
+                // Float math avoids overflow of counter * 100 on large files; seqCount of zero
+                // gives infinity and the int cast yields an undefined value.
+                progress = (int)(((float)counter * 100) / seqCount);
+                // Stops at the first record that matched no barcode, so every read after it is
+                // skipped and the method returns false.
+                if (!seqWritten)
+                {
+                    break;
+                }
+            }
+            return seqWritten;
+        }
+
+        // write sequences
+        public static bool WriteSequence(Sequence Seq, StreamWriter swReads, StreamWriter swBC)
+        {
+            bool seqWritten = false;
+            try
+            {
+                // int.MaxValue milliseconds is a practically unbounded wait rather than a timeout.
+                locker.AcquireWriterLock(int.MaxValue);
+                swReads.WriteLine(Seq.SeqDef);
+                swReads.WriteLine(Seq.SeqData);
+                swReads.WriteLine(Seq.SeqComment);
+                swReads.WriteLine(Seq.SeqQuality);
+                swBC.WriteLine(Seq.SeqDef);
+                swBC.WriteLine(Seq.Barcode);
+                swBC.WriteLine(Seq.SeqComment);
+                swBC.WriteLine(Seq.BCQuality);
+                // Set only after all eight lines succeed; a failure part way leaves the two files
+                // out of step and returns false.
+                seqWritten = true;
+            }
+            catch(Exception e)
+            {
+                MessageBox.Show(e.Message.ToString());
+            }
+            finally
+            {
+                // Always released, but if AcquireWriterLock itself threw this release throws as
+                // well.
+                locker.ReleaseWriterLock();
+            }
+            return seqWritten;
+        }
+
+        // write sequences to data table
+        public static DataTable ParseFastQToDataTable(string fastqFile)
+        {
+            StreamReader sr = new StreamReader(fastqFile);
+            DataTable fastq = new DataTable("fastq");
+            fastq.Columns.Add("header", typeof(string));
+            fastq.Columns.Add("seq", typeof(string));
+            fastq.Columns.Add("comment", typeof(string));
+            fastq.Columns.Add("qual", typeof(string));
+            while(!sr.EndOfStream)
+            {
+                string line = sr.ReadLine();
+                // Lines not starting with "@" are skipped, which resyncs after stray lines but
+                // also skips a quality line that happens to start with "@".
+                if(line.StartsWith("@"))
+                {
+                    DataRow dr = fastq.NewRow();
+                    // Removes every "@" in the header, not just the leading one.
+                    line = line.Replace("@", "");
+                    string seq = sr.ReadLine();
+                    string comment = sr.ReadLine();
+                    string qual = sr.ReadLine();
+                    dr.ItemArray = new object[] { line, seq, comment, qual };
+                    fastq.Rows.Add(dr);
+                }
+            }
+            sr.Close();
+            return fastq;
+        }
+        /// <summary>
+        /// Same as the overload above but with a caller-chosen table name.
+        /// </summary>
+        public static DataTable ParseFastQToDataTable(string fastqFile, string tablename)
+        {
+            StreamReader sr = new StreamReader(fastqFile);
+            DataTable fastq = new DataTable(tablename);
+            fastq.Columns.Add("header", typeof(string));
+            fastq.Columns.Add("seq", typeof(string));
+            fastq.Columns.Add("comment", typeof(string));
+            fastq.Columns.Add("qual", typeof(string));
+            while(!sr.EndOfStream)
+            {
+                string line = sr.ReadLine();
+                if(line.StartsWith("@"))
+                {
+                    DataRow dr = fastq.NewRow();
+                    line = line.Replace("@", "");
+                    string seq = sr.ReadLine();
+                    string comment = sr.ReadLine();
+                    string qual = sr.ReadLine();
+                    dr.ItemArray = new object[] { line, seq, comment, qual };
+                    fastq.Rows.Add(dr);
+                }
+            }
+            sr.Close();
+            return fastq;
+        }
+    }
+}

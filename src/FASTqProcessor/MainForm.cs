@@ -413,7 +413,7 @@ namespace FASTqProcessor
             for (int rowIdx = 1; rowIdx < rowCount; rowIdx++)
             {
                 Excel.Range firstCell = range.Cells[rowIdx, 1];
-                if (Convert.ToString(firstCell.Value2) == null)
+                if (firstCell.Value2 == null)
                 {
                     range[rowIdx, range.Columns.Count].EntireRow.Delete(null);
                     rowIdx--;
@@ -447,7 +447,7 @@ namespace FASTqProcessor
             for (int rowIdx = 1; rowIdx < rowCount; rowIdx++)
             {
                 Excel.Range firstCell = range.Cells[rowIdx, 1];
-                if (Convert.ToString(firstCell.Value2) == null)
+                if (firstCell.Value2 == null)
                 {
                     range[rowIdx, range.Columns.Count].EntireRow.Delete(null);
                     rowIdx--;

@@ -460,13 +460,12 @@ namespace FASTqProcessor
         /// <returns></returns>
         public static Tuple<string, string, bool> RemoveReversePrimer(string Seq, string Qual, List<string> lstRevPrimers, bool rev, bool remRP)
         {
-            Tuple<string, string, bool> Result = null;
+            Tuple<string, string, bool> Result = Tuple.Create(Seq, Qual, false);
             int stopper, SeqLength, RevLength;
             bool revFound = false;
             string tempData = Seq;
             string tempQual = Qual;
-            // With remRP false, or when no branch sets a result, null is returned, so callers must
-            // check for null.
+            // With remRP false, or when no branch sets a result, the read comes back untrimmed.
             if(remRP)
             {
                 RevLength = lstRevPrimers[0].Length;

@@ -13,6 +13,12 @@ namespace FASTqProcessor.Properties {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+        
         /// <summary>
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
@@ -28,12 +34,26 @@ namespace FASTqProcessor.Properties {
         }
         
         /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static global::System.Drawing.Bitmap mrdnalogo3b {
+        internal static System.Drawing.Bitmap mrdnalogo3b {
             get {
-                object obj = ResourceManager.GetObject("mrdnalogo3b");
-                return ((global::System.Drawing.Bitmap)(obj));
+                object obj = ResourceManager.GetObject("mrdnalogo3b", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
     }

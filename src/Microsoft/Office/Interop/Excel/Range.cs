@@ -20,11 +20,22 @@ namespace Microsoft.Office.Interop.Excel
         int Count { [DispId(0x76), MethodImpl(MethodImplOptions.PreserveSig)] get; }
 
         /// <summary>
+        /// Deleting an EntireRow range moves the rows below up, whatever Shift says, and ranges
+        /// that reach past the deleted rows shrink with them.
+        /// </summary>
+        [DispId(0x75), MethodImpl(MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.Struct)]
+        object Delete([In, Optional, MarshalAs(UnmanagedType.Struct)] object Shift);
+
+        Range EntireRow { [DispId(0xf7), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        /// <summary>
         /// Default member with DispId 0; both indexes are optional, so range[row, col] reads or
-        /// writes one cell.
+        /// writes one cell. The cell comes back as dynamic, as the compiler declares it for embedded
+        /// interop types, so range.Cells[row, col].Value2 binds at run time.
         /// </summary>
         [IndexerName("_Default")]
-        object this[[In, Optional, MarshalAs(UnmanagedType.Struct)] object RowIndex, [In, Optional, MarshalAs(UnmanagedType.Struct)] object ColumnIndex] { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [param: In, Optional, MarshalAs(UnmanagedType.Struct)] set; [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Struct)] get; }
+        dynamic this[[In, Optional, MarshalAs(UnmanagedType.Struct)] object RowIndex, [In, Optional, MarshalAs(UnmanagedType.Struct)] object ColumnIndex] { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [param: In, Optional, MarshalAs(UnmanagedType.Struct)] set; [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Struct)] get; }
 
         Range Rows { [DispId(0x102), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Interface)] get; }
 

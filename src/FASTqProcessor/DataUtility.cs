@@ -11,7 +11,7 @@ namespace FASTqProcessor
     /// Static helpers that split FASTQ reads by barcode into a read file and a barcode file, and
     /// load FASTQ files into DataTables.
     /// </summary>
-    class QiimeData
+    class DataUtility
     {
         /// <summary>
         /// One static lock shared by every call, so concurrent callers writing to the same pair of
@@ -188,6 +188,113 @@ namespace FASTqProcessor
             }
             sr.Close();
             return fastq;
+        }
+
+        /// <summary>
+        /// Reads a tab-delimited file into a table of strings. With topRowAsFields the first line
+        /// gives the column names; otherwise columns names them, or the table's defaults do.
+        /// Blank lines are skipped.
+        /// </summary>
+        public static DataTable ParseTabFileToDataTable(string file, string tableName, List<string> columns, bool topRowAsFields)
+        {
+            DataTable dt = new DataTable(tableName);
+            string[] lines = File.ReadAllLines(file);
+            int first = 0;
+            if (topRowAsFields && lines.Length > 0)
+            {
+                columns = new List<string>(lines[0].Split('\t'));
+                first = 1;
+            }
+            if (columns != null)
+            {
+                foreach (string c in columns)
+                {
+                    dt.Columns.Add(c, typeof(string));
+                }
+            }
+            for (int i = first; i < lines.Length; i++)
+            {
+                if (lines[i].Trim().Length == 0)
+                {
+                    continue;
+                }
+                string[] fields = lines[i].Split('\t');
+                while (dt.Columns.Count < fields.Length)
+                {
+                    dt.Columns.Add();
+                }
+                DataRow dr = dt.NewRow();
+                for (int f = 0; f < fields.Length; f++)
+                {
+                    dr[f] = fields[f];
+                }
+                dt.Rows.Add(dr);
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// Returns a copy of the reads with the columns hasBarcode and barcode added: true, with
+        /// the barcode, for every read whose seqdef is in dtBcSeqs.
+        /// </summary>
+        public static DataTable SetHasBarcode(DataTable dtFastq, DataTable dtBcSeqs)
+        {
+            DataTable dt = dtFastq.Copy();
+            if (!dt.Columns.Contains("hasBarcode"))
+            {
+                dt.Columns.Add("hasBarcode", typeof(bool));
+            }
+            if (!dt.Columns.Contains("barcode"))
+            {
+                dt.Columns.Add("barcode", typeof(string));
+            }
+            Dictionary<string, string> barcodes = new Dictionary<string, string>();
+            foreach (DataRow r in dtBcSeqs.Rows)
+            {
+                barcodes[r.Field<string>("seqdef")] = r.Field<string>("barcode");
+            }
+            foreach (DataRow r in dt.Rows)
+            {
+                string bc;
+                bool found = barcodes.TryGetValue(r.Field<string>("seqdef"), out bc);
+                r["hasBarcode"] = found;
+                r["barcode"] = found ? (object)bc : DBNull.Value;
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// Cuts barcode and linker primer from the start of seq and qual.
+        /// </summary>
+        public static DataTable RemoveBarcodeAndLinkerPrimer(DataTable dt, int bcLen, int lpLen)
+        {
+            return RemoveBarcodeOnly(dt, bcLen + lpLen);
+        }
+
+        public static DataTable RemoveBarcodeOnly(DataTable dt, int bcLen)
+        {
+            foreach (DataRow r in dt.Rows)
+            {
+                r["seq"] = r.Field<string>("seq").Substring(bcLen);
+                r["qual"] = r.Field<string>("qual").Substring(bcLen);
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// Cuts the linker primer that follows the row's barcode and keeps the barcode.
+        /// </summary>
+        public static DataTable RemoveLinkerPrimerOnly(DataTable dt, int lpLen)
+        {
+            foreach (DataRow r in dt.Rows)
+            {
+                int bcLen = r.Field<string>("barcode").Length;
+                string seq = r.Field<string>("seq");
+                string qual = r.Field<string>("qual");
+                r["seq"] = seq.Substring(0, bcLen) + seq.Substring(bcLen + lpLen);
+                r["qual"] = qual.Substring(0, bcLen) + qual.Substring(bcLen + lpLen);
+            }
+            return dt;
         }
     }
 }

@@ -300,7 +300,6 @@ namespace FASTqProcessor
             statusStrip1.Refresh();
             ts1PB.Minimum = 0;
             ts1PB.Maximum = 100;
-            CreateOuputFolders();
             if (radOutFmtM.Checked)
             {
                 mothur.lstLinkerPrimers = LinkerPrimers;
@@ -863,6 +862,7 @@ namespace FASTqProcessor
                 btnRun.Enabled = true;
                 return;
             }
+            CreateOuputFolders();
             bgWorker1.RunWorkerAsync();
         }
 

@@ -125,6 +125,8 @@ namespace FASTqProcessor.Tests
     {
         public readonly MainForm Form;
         public readonly List<string> Messages = new List<string>();
+        /// <summary>Answers a file or folder dialog in place of the user; when null, it is closed.</summary>
+        public Action<Form> OnModal;
 
         public Driver()
         {
@@ -191,10 +193,18 @@ namespace FASTqProcessor.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (f != Form && f.Modal)
+                    if (f != Form && f.Modal && f.Visible)
                     {
-                        Messages.Add(string.Join(" ", AllText(f)));
-                        f.Close();
+                        FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        Messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                        if (OnModal != null && f.GetType().Name == "DialogForm")
+                        {
+                            OnModal(f);
+                        }
+                        else
+                        {
+                            f.Close();
+                        }
                     }
                 }
             };
@@ -215,16 +225,28 @@ namespace FASTqProcessor.Tests
             }
         }
 
-        public static IEnumerable<string> AllText(Control c)
+        /// <summary>Answers a file or folder dialog as a user who picks path.</summary>
+        public static Action<Form> Choose(string path)
         {
-            yield return c.Text;
-            foreach (Control child in c.Controls)
+            return f =>
             {
-                foreach (string t in AllText(child))
+                object owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                if (owner is FileDialog)
                 {
-                    yield return t;
+                    Field<ComboBox>(owner, typeof(FileDialog), "fileNameComboBox").Text = path;
+                    Field<Button>(owner, typeof(FileDialog), "openSaveButton").PerformClick();
                 }
-            }
+                else
+                {
+                    typeof(FolderBrowserDialog).GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, path);
+                    Field<Button>(owner, typeof(FolderBrowserDialog), "okButton").PerformClick();
+                }
+            };
+        }
+
+        static T Field<T>(object o, Type type, string name)
+        {
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
         public static void Wait(Func<bool> done)

@@ -721,7 +721,7 @@ namespace FASTqProcessor
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
                 paths.OutPath = folderBrowserDialog1.SelectedPath;
-                txtOutPath.Text = paths.OutPath;
+                txtMulti_Output_Path.Text = paths.OutPath;
                 btnBCFilePath.Enabled = true;
             }
         }

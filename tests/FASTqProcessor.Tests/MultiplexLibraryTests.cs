@@ -15,7 +15,7 @@ namespace FASTqProcessor.Tests
         static readonly int Rev = Data.RevSeq.Length;
 
         /// <summary>Writes Lib_S1_L001_R1_001 and R2 (plain or gzip) and map.txt; returns R1's path.</summary>
-        static string PairedInput(string dir, bool gz)
+        internal static string PairedInput(string dir, bool gz)
         {
             string[] reads = Data.PairedReads();
             string ext = gz ? ".fastq.gz" : ".fastq";
@@ -44,7 +44,7 @@ namespace FASTqProcessor.Tests
         }
 
         /// <summary>Picks the R1 file and the mapping file through their browse buttons.</summary>
-        static Driver Load(string r1File)
+        internal static Driver Load(string r1File)
         {
             Driver d = new Driver();
             d.OnModal = Driver.Choose(r1File);
@@ -55,7 +55,7 @@ namespace FASTqProcessor.Tests
             return d;
         }
 
-        static void Execute(Driver d, bool mothur)
+        internal static void Execute(Driver d, bool mothur)
         {
             d.Get<RadioButton>(mothur ? "radOutFmtM" : "radOutFmtQ2").Checked = true;
             d.RunWorker("BtnRunClick", "bgWorker1");

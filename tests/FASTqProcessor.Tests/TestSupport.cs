@@ -125,7 +125,7 @@ namespace FASTqProcessor.Tests
     {
         public readonly MainForm Form;
         public readonly List<string> Messages = new List<string>();
-        /// <summary>Answers a file or folder dialog in place of the user; when null, it is closed.</summary>
+        /// <summary>Answers a modal window in place of the user; when null, it is closed.</summary>
         public Action<Form> OnModal;
 
         public Driver()
@@ -176,6 +176,17 @@ namespace FASTqProcessor.Tests
             Call(handler, null, EventArgs.Empty);
         }
 
+        /// <summary>Clicks a menu item, through the handler the designer joined to it.</summary>
+        public void Menu(string item)
+        {
+            WithModalCloser(() => Get<ToolStripMenuItem>(item).PerformClick());
+        }
+
+        public static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true).Single();
+        }
+
         /// <summary>Clicks a handler that starts a BackgroundWorker and waits for it to end.</summary>
         public void RunWorker(string handler, string worker)
         {
@@ -197,7 +208,7 @@ namespace FASTqProcessor.Tests
                     {
                         FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                         Messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                        if (OnModal != null && f.GetType().Name == "DialogForm")
+                        if (OnModal != null)
                         {
                             OnModal(f);
                         }
@@ -225,13 +236,18 @@ namespace FASTqProcessor.Tests
             }
         }
 
-        /// <summary>Answers a file or folder dialog as a user who picks path.</summary>
+        /// <summary>Answers a file or folder dialog as a user who picks path; closes any other window.</summary>
         public static Action<Form> Choose(string path)
         {
             return f =>
             {
-                object owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                if (owner is FileDialog)
+                FieldInfo ownerField = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+                object owner = ownerField == null ? null : ownerField.GetValue(f);
+                if (owner == null)
+                {
+                    f.Close();
+                }
+                else if (owner is FileDialog)
                 {
                     Field<ComboBox>(owner, typeof(FileDialog), "fileNameComboBox").Text = path;
                     Field<Button>(owner, typeof(FileDialog), "openSaveButton").PerformClick();

@@ -759,19 +759,18 @@ namespace FASTqProcessor
                     // also offers any "*.gz" file.
                     if (filePath.EndsWith(".fastq") || filePath.EndsWith(".fastq.gz"))
                     {
-                    if (filePath.Contains("_R1_"))
+                    // The partner file is looked for only by swapping "_R1_" for "_R2_" in the
+                    // same folder. Without it the file is single end.
+                    if (filePath.Contains("_R1_") && File.Exists(paths.SrcPath + "\\" + fiTest.Name.Replace("_R1_", "_R2_")))
                     {
                         pairedEnd = true;
                         paths.R1File = "\\" + fiTest.Name;
-                        // The partner file is looked for only by swapping "_R1_" for "_R2_" in the
-                        // same folder. If that file is absent, R2File stays unset while pairedEnd
-                        // is still true.
                         if (File.Exists(paths.SrcPath + "\\" + paths.R1File.Replace("_R1_", "_R2_")))
                         {
                             paths.R2File = paths.R1File.Replace("_R1_", "_R2_");
                         }
                     }
-                    else if (filePath.Contains("_R2_"))
+                    else if (filePath.Contains("_R2_") && File.Exists(paths.SrcPath + "\\" + fiTest.Name.Replace("_R2_", "_R1_")))
                     {
                         pairedEnd = true;
                         paths.R2File = "\\" + fiTest.Name;
@@ -795,16 +794,14 @@ namespace FASTqProcessor
                     {
                         iFirstUnderscore = paths.R1File.IndexOf('_');
                         // Strips the leading path separator and everything up to the first
-                        // underscore, then drops the last six characters so ".fastq" is removed.
+                        // underscore, then drops ".fastq" (and ".gz").
                         // For "\Lib_S1_L001_R1_001.fastq" the start is 4 and the result is
-                        // "_S1_L001_R1_001". A ".fastq.gz" name loses only ".gz" plus three more
-                        // characters, so the extension is not fully removed.
-                        paths.OutR1File = paths.R1File.Substring(iFirstUnderscore, paths.R1File.Length - (6 + iFirstUnderscore));
+                        // "_S1_L001_R1_001".
+                        paths.OutR1File = paths.R1File.Substring(iFirstUnderscore, paths.R1File.Replace(".gz", "").Length - (6 + iFirstUnderscore));
                         debug.LinNo = "18";
                         // Uses the underscore position found in the R1 name, so this only lines up
-                        // when both names share the same prefix. If no R2 partner exists, R2File
-                        // is null and this line throws.
-                        paths.OutR2File = paths.R2File.Substring(iFirstUnderscore, paths.R2File.Length - (6 + iFirstUnderscore));
+                        // when both names share the same prefix.
+                        paths.OutR2File = paths.R2File.Substring(iFirstUnderscore, paths.R2File.Replace(".gz", "").Length - (6 + iFirstUnderscore));
                         debug.LinNo = "19";
                         txtR1Path.Text = paths.SrcPath + paths.R1File;
                         txtR2Path.Text = paths.SrcPath + paths.R2File;

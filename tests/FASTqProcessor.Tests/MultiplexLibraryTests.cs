@@ -66,9 +66,9 @@ namespace FASTqProcessor.Tests
             return new[] { header, seq, "+", qual };
         }
 
-        static string One(string dir, string pattern)
+        static string Out(string mothur, int sample, int read)
         {
-            return Directory.GetFiles(dir, pattern).Single();
+            return Path.Combine(mothur, "S-" + sample + "_S1_L001_R" + read + "_001.fastq");
         }
 
         [Fact]
@@ -91,9 +91,16 @@ namespace FASTqProcessor.Tests
                 Assert.False(d.Get<bool>("pairedEnd"));
                 Assert.Equal(Path.GetFullPath(single), Path.GetFullPath(d.Text("txtR1Path")));
 
+                string alone = Path.Combine(dir, "Alone_S1_L001_R1_001.fastq");
+                File.Copy(single, alone);
+                d.OnModal = Driver.Choose(alone);
+                d.Click("BtnR1PathClick");
+                Assert.False(d.Get<bool>("pairedEnd"));
+                Assert.Equal(Path.GetFullPath(alone), Path.GetFullPath(d.Text("txtR1Path")));
+
                 d.OnModal = Driver.Choose(Path.Combine(dir, "map.txt"));
                 d.Click("BtnR1PathClick");
-                Assert.Contains("Please select a FASTQ sequence file", d.Messages);
+                Assert.Equal(new[] { "Open", "Open", "Open", "Open", "Please select a FASTQ sequence file" }, d.Messages);
             }
         }
 
@@ -161,10 +168,10 @@ namespace FASTqProcessor.Tests
             string q87 = Data.Qual(87), q80 = Data.Qual(80);
             // The barcoded read, less barcode and linker, goes to R1; its mate, less the reverse
             // primer, to R2. Pair 2 carries its barcode on R2, so its mates swap.
-            Assert.Equal(Rec(Data.Head(1, 1), Data.Body(1), q87.Substring(Front)), Data.Lines(One(mothur, "S-1*_R1_*.fastq")));
-            Assert.Equal(Rec(Data.Head(1, 2), Data.Body(4), q80.Substring(Rev)), Data.Lines(One(mothur, "S-1*_R2_*.fastq")));
-            Assert.Equal(Rec(Data.Head(2, 2), Data.Body(5), q87.Substring(Front)), Data.Lines(One(mothur, "S-2*_R1_*.fastq")));
-            Assert.Equal(Rec(Data.Head(2, 1), Data.Body(2), q80.Substring(Rev)), Data.Lines(One(mothur, "S-2*_R2_*.fastq")));
+            Assert.Equal(Rec(Data.Head(1, 1), Data.Body(1), q87.Substring(Front)), Data.Lines(Out(mothur, 1, 1)));
+            Assert.Equal(Rec(Data.Head(1, 2), Data.Body(4), q80.Substring(Rev)), Data.Lines(Out(mothur, 1, 2)));
+            Assert.Equal(Rec(Data.Head(2, 2), Data.Body(5), q87.Substring(Front)), Data.Lines(Out(mothur, 2, 1)));
+            Assert.Equal(Rec(Data.Head(2, 1), Data.Body(2), q80.Substring(Rev)), Data.Lines(Out(mothur, 2, 2)));
             string idx = Path.Combine(mothur, "IndexFiles");
             Assert.Equal(Rec(Data.Head(1, 1), BC1, q87.Substring(0, 8)).Concat(Rec(Data.Head(2, 2), BC2, q87.Substring(0, 8))),
                 Data.Lines(Path.Combine(idx, "R1Index.fastq")));
@@ -186,8 +193,8 @@ namespace FASTqProcessor.Tests
             }
             string mothur = Path.Combine(dir, "mothur");
             string q87 = Data.Qual(87);
-            Assert.Equal(Rec(Data.Head(1, 1), BC1 + Data.Body(1), q87.Substring(0, 8) + q87.Substring(Front)), Data.Lines(One(mothur, "S-1*_R1_*.fastq")));
-            Assert.Equal(Data.RevSeq + Data.Body(4), Data.Lines(One(mothur, "S-1*_R2_*.fastq"))[1]);
+            Assert.Equal(Rec(Data.Head(1, 1), BC1 + Data.Body(1), q87.Substring(0, 8) + q87.Substring(Front)), Data.Lines(Out(mothur, 1, 1)));
+            Assert.Equal(Data.RevSeq + Data.Body(4), Data.Lines(Out(mothur, 1, 2))[1]);
         }
 
         [Fact]

@@ -957,6 +957,7 @@ namespace FASTqProcessor
                         else
                         {
                             chkMothurRevPrimer.Enabled = false;
+                            chkMothurRevPrimer.Checked = false;
                         }
                     }
                     else if (ReversePrimers.Count == 0)

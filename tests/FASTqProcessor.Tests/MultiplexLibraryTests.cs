@@ -147,10 +147,14 @@ namespace FASTqProcessor.Tests
             File.WriteAllText(Path.Combine(dir, "map.txt"), Data.Mapping.Replace(Data.RevPrimer, "").Replace("ReversePrimer", "Repeats"));
             using (Driver d = Load(r1))
             {
-                // Answered "No": the reverse primer cannot be removed.
+                // Answered "No": the reverse primer cannot be removed, and the run keeps it.
                 Assert.Contains(d.Messages, m => m.StartsWith("The mapping file does not include the reverse primer."));
                 Assert.False(d.Get<CheckBox>("chkMothurRevPrimer").Enabled);
+                int shown = d.Messages.Count;
+                Execute(d, true);
+                Assert.Equal(shown, d.Messages.Count);
             }
+            Assert.Equal(Data.RevSeq + Data.Body(4), Data.Lines(Out(Path.Combine(dir, "mothur"), 1, 2))[1]);
         }
 
         [Theory]

@@ -765,19 +765,13 @@ namespace FASTqProcessor
                     {
                         pairedEnd = true;
                         paths.R1File = "\\" + fiTest.Name;
-                        if (File.Exists(paths.SrcPath + "\\" + paths.R1File.Replace("_R1_", "_R2_")))
-                        {
-                            paths.R2File = paths.R1File.Replace("_R1_", "_R2_");
-                        }
+                        paths.R2File = paths.R1File.Replace("_R1_", "_R2_");
                     }
                     else if (filePath.Contains("_R2_") && File.Exists(paths.SrcPath + "\\" + fiTest.Name.Replace("_R2_", "_R1_")))
                     {
                         pairedEnd = true;
                         paths.R2File = "\\" + fiTest.Name;
-                        if (File.Exists(paths.SrcPath + "\\" + paths.R2File.Replace("_R2_", "_R1_")))
-                        {
-                            paths.R1File = paths.R2File.Replace("_R2_", "_R1_");
-                        }
+                        paths.R1File = paths.R2File.Replace("_R2_", "_R1_");
                     }
                     else
                     {

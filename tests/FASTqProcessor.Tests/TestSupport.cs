@@ -141,11 +141,6 @@ namespace FASTqProcessor.Tests
             return (T)fi.GetValue(Form);
         }
 
-        public void Set(string name, object value)
-        {
-            typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(Form, value);
-        }
-
         public string Text(string name)
         {
             return Get<Control>(name).Text;
@@ -164,11 +159,16 @@ namespace FASTqProcessor.Tests
         /// <summary>Calls a member while closing any modal window it opens.</summary>
         public object Call(string method, params object[] args)
         {
-            MethodInfo mi = typeof(MainForm).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(m => m.Name == method && m.GetParameters().Length == args.Length);
             object result = null;
-            WithModalCloser(() => result = mi.Invoke(Form, args));
+            WithModalCloser(() => result = Invoke(method, args));
             return result;
+        }
+
+        object Invoke(string method, object[] args)
+        {
+            return typeof(MainForm).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == method && m.GetParameters().Length == args.Length)
+                .Invoke(Form, args);
         }
 
         public void Click(string handler)
@@ -192,12 +192,12 @@ namespace FASTqProcessor.Tests
         {
             WithModalCloser(() =>
             {
-                typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { null, EventArgs.Empty });
+                Invoke(handler, new object[] { null, EventArgs.Empty });
                 Wait(() => Get<BackgroundWorker>(worker) == null || !Get<BackgroundWorker>(worker).IsBusy);
             });
         }
 
-        public void WithModalCloser(Action action)
+        void WithModalCloser(Action action)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>

@@ -148,8 +148,8 @@ namespace FASTqProcessor
             string revcompby5 = RevAndComp(Seq2.TrimEnd('\r'));
 
 
-            // When fbarcode is empty or matches no sample, bc stays default and its revBarcode is
-            // null.
+            // When fbarcode is empty or matches no sample, bc stays default; its null revBarcode
+            // becomes "", so no reverse barcode is reported.
             Sample bc = new Sample();
             foreach (Sample identifier in sampleList)
             {
@@ -158,7 +158,7 @@ namespace FASTqProcessor
                     bc = identifier;
                 }
             }
-            barcode = bc.revBarcode;
+            barcode = bc.revBarcode ?? "";
             // Seq has already been through the N substitution in TestSequenceForBarcode, so this
             // branch sees a leading N only for reads given to BarcodeTest directly. The loop body
             // does not use bstart.

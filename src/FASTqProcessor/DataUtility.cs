@@ -49,24 +49,22 @@ namespace FASTqProcessor
                 // go thru list of barcode objects
                 foreach (Barcode bc in lstBarcodes)
                 {
-                    // The forward test below does not depend on the linker, so a read starting
-                    // with a barcode is trimmed and written once per linker, and each pass trims
-                    // the already trimmed data again.
+                    // Both tests below depend on the linker, so a read is trimmed and written for
+                    // the one linker it carries.
                     foreach(string linker in LinkerPrimers)
                     {
                         // Barcode plus linker, reverse-complemented, is what a read from the other
                         // strand ends with; with barcode "ACGT" and linker "GG" the read must end
                         // with "CCACGT".
                         comBC = bc.BarcodeSequence + linker;
-                        if (seq.SeqData.StartsWith(bc.BarcodeSequence))
+                        if (seq.SeqData.StartsWith(comBC))
                         {
                             seq.SeqData = seq.SeqData.Substring(bc.BarcodeSequence.Length);
+                            // Taken before the barcode is cut from the quality, so this holds the
+                            // quality of the barcode itself.
+                            seq.BCQuality = seq.SeqQuality.Substring(0, bc.BarcodeSequence.Length);
                             seq.SeqQuality = seq.SeqQuality.Substring(bc.BarcodeSequence.Length);
                             seq.Barcode = bc.BarcodeSequence;
-                            // Taken after the barcode was cut from the quality, so this holds the
-                            // quality of the first bases after the barcode, not of the barcode
-                            // itself.
-                            seq.BCQuality = seq.SeqQuality.Substring(0, bc.BarcodeSequence.Length);
                             // write out sequence 
                             seqWritten = WriteSequence(seq, swRead, swBC);
                         }
@@ -76,10 +74,10 @@ namespace FASTqProcessor
                             // start, then drops the barcode length from the front.
                             seq.SeqData = RevAndComp.ReverseAndComplement(seq.SeqData).Substring(bc.BarcodeSequence.Length);
                             // Quality is only reversed, not complemented, to stay aligned base for
-                            // base with the flipped sequence.
+                            // base with the flipped sequence; the barcode's part is taken first.
+                            seq.BCQuality = RevAndComp.ReverseString(seq.SeqQuality).Substring(0, bc.BarcodeSequence.Length);
                             seq.SeqQuality = RevAndComp.ReverseString(seq.SeqQuality).Substring(bc.BarcodeSequence.Length);
                             seq.Barcode = bc.BarcodeSequence;
-                            seq.BCQuality = RevAndComp.ReverseString(seq.SeqQuality).Substring(0, bc.BarcodeSequence.Length);
                             // write out sequence 
                             seqWritten = WriteSequence(seq, swRead, swBC);
                         }
@@ -89,13 +87,14 @@ namespace FASTqProcessor
                 // Float math avoids overflow of counter * 100 on large files; seqCount of zero
                 // gives infinity and the int cast yields an undefined value.
                 progress = (int)(((float)counter * 100) / seqCount);
-                // Stops at the first record that matched no barcode, so every read after it is
-                // skipped and the method returns false.
-                if (!seqWritten)
+                // Stops when a barcoded record could not be written; a record with no barcode is
+                // skipped and the next one read.
+                if (seq.Barcode != null && !seqWritten)
                 {
                     break;
                 }
             }
+            sr.Close();
             return seqWritten;
         }
 

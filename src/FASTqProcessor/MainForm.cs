@@ -563,9 +563,6 @@ namespace FASTqProcessor
 
         private void bgWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Replaces the field with a new, unshown strip, so later calls to statusStrip1.Refresh
-            // no longer reach the one on the form.
-            statusStrip1 = new StatusStrip();
             if (runMothur)
             {
                 SpawnThreads();
@@ -897,8 +894,9 @@ namespace FASTqProcessor
                     }
                     // Set to 2 on the shared identifier; its use is inside BarcodeIdentifier.
                     barcodeID.primerDiffThreshold = 2;
-                    // sampleList is never cleared, so loading a mapping again adds every sample a
-                    // second time.
+                    // Cleared first, so loading a mapping again does not add every sample a second
+                    // time.
+                    barcodeID.sampleList.Clear();
                     foreach (DataRow r in dtMetadata.Rows)
                     {
                         if (revpriexist)
@@ -1398,14 +1396,14 @@ namespace FASTqProcessor
                     bc.ProjectName = r.Field<string>("ProjectName");
                     bc.Description = r.Field<string>("Description");
                     // Output file names are the sample ID plus the R1 or R2 suffix from
-                    // ExtractPath. Files are opened in Append mode, so running again into the same
-                    // folder adds to earlier output.
+                    // ExtractPath. Files are created anew, so running again into the same folder
+                    // replaces earlier output.
                     R1BCFile = paths.OutPath + "\\mothur\\" + bc.SampleId + paths.OutR1File + paths.Ext;
                     R2BCFile = paths.OutPath + "\\mothur\\" + bc.SampleId + paths.OutR2File + paths.Ext;
                     // These streams stay open across the whole read pass. They are closed only in
                     // bgWorker1_RunWorkerCompleted.
-                    bc.R1OutFS = File.Open(R1BCFile, FileMode.Append);
-                    bc.R2OutFS = File.Open(R2BCFile, FileMode.Append);
+                    bc.R1OutFS = File.Open(R1BCFile, FileMode.Create);
+                    bc.R2OutFS = File.Open(R2BCFile, FileMode.Create);
                     bc.R1OutSW = new StreamWriter(bc.R1OutFS);
                     bc.R2OutSW = new StreamWriter(bc.R2OutFS);
                     bc.R1OutSW.NewLine = "\n";
@@ -1415,9 +1413,9 @@ namespace FASTqProcessor
                 string bcidata;
                 string idxFile = paths.OutPath + "\\mothur\\IndexFiles\\oligos.oligos";
                 {
-                    // oligos.oligos is also appended to, so repeated runs leave duplicate BARCODE
-                    // lines in it.
-                    FileStream fBC = File.Open(idxFile, FileMode.Append);
+                    // oligos.oligos is also created anew, so repeated runs leave no duplicate
+                    // BARCODE lines in it.
+                    FileStream fBC = File.Open(idxFile, FileMode.Create);
                     {
                         StreamWriter swBCID = new StreamWriter(fBC);
                         swBCID.NewLine = "\n";
@@ -1628,7 +1626,7 @@ namespace FASTqProcessor
                     {
                         if (dir.Name == "fasta-qual-mapping-files")
                         {
-                            GetMappingFile(dir.FullName);
+                            mappingfile = GetMappingFile(dir.FullName);
                             break;
                         }
                         else if (CheckForSubfolder(dir, "fasta-qual-mapping-files"))
@@ -1636,9 +1634,9 @@ namespace FASTqProcessor
                             mappingfile = GetMappingFile(GetSpecificSubFolder(dir, "fasta-qual-mapping-files").FullName);
                         }
                     }
-                    // Set to an empty string after the subfolder search so the while loop ends;
-                    // this overwrites any result the search found.
-                    mappingfile = "";
+                    // Set to an empty string when the subfolder search found nothing, so the while
+                    // loop ends.
+                    mappingfile = mappingfile ?? "";
                 }
             }
             return mappingfile;
@@ -1811,22 +1809,20 @@ namespace FASTqProcessor
                 samR1.seqID =  krR1.ReadLine();
                 samR2.seqID = krR2.ReadLine();
                 string newString = samR1.seqID.Split(' ')[0];
+                samR1.rawSeq = krR1.ReadLine();
+                samR2.rawSeq = krR2.ReadLine();
+                seqR1data = samR1.rawSeq;
+                seqR2data = samR2.rawSeq;
+                samR1.line3 = krR1.ReadLine();
+                samR2.line3 = krR2.ReadLine();
+                samR1.qualVals = krR1.ReadLine();
+                samR2.qualVals = krR2.ReadLine();
+                qualR1data = samR1.qualVals;
+                qualR2data = samR2.qualVals;
                 // Mates are matched by the header text before the first space. Any pair that
-                // differs is skipped, with its remaining three lines left unread. Every later
-                // record is then read out of step.
+                // differs is skipped; its four lines are read above, so later records stay in step.
                 if (newString == samR2.seqID.Split(' ')[0])
                 {
-                    samR1.rawSeq = krR1.ReadLine();
-                    samR2.rawSeq = krR2.ReadLine();
-                    seqR1data = samR1.rawSeq;
-                    seqR2data = samR2.rawSeq;
-                    samR1.line3 = krR1.ReadLine();
-                    samR2.line3 = krR2.ReadLine();
-                    samR1.qualVals = krR1.ReadLine();
-                    samR2.qualVals = krR2.ReadLine();
-                    qualR1data = samR1.qualVals;
-                    qualR2data = samR2.qualVals;
-
                     // R1 is tested first. R2 is tested only when R1 has no barcode.
                     barcodeID.returnData = barcodeID.TestSequenceForBarcode(seqR1data);
                     if (barcodeID.returnData.hasBarcode)

@@ -49,6 +49,7 @@ namespace FASTqProcessor
         #endregion
 
         public BackgroundWorker bgwMulti;
+        public HashSet<string> mothurFiles;
 
         public StreamWriter swMultiQiimeFwd;
         public StreamWriter swMultiQiimeRev;
@@ -112,6 +113,7 @@ namespace FASTqProcessor
             if (outType == OutputType.Mothur)
             {
                 diOutput = diProject.CreateSubdirectory("mothur");
+                mothurFiles = new HashSet<string>();
             }
             else
             {
@@ -176,9 +178,7 @@ namespace FASTqProcessor
             // add the inserted items to the ListBox control
             foreach (MyListBoxItem mlbi in lstLBItems)
             {
-                // Inserting each item at index 0 reverses the sorted order, so the list box shows
-                // names in descending order.
-                lstMulti_Input_SamFolders.Items.Insert(0, mlbi);
+                lstMulti_Input_SamFolders.Items.Add(mlbi);
             }
 
             return ctr;
@@ -220,6 +220,7 @@ namespace FASTqProcessor
                 }
             }
             totalZipFiles = finalZipFiles.Count;
+            zipCounter = 0;
             UnzipFastqFiles(finalZipFiles);
         }
 
@@ -240,9 +241,8 @@ namespace FASTqProcessor
             GZip gz = new GZip();
             gz.strGzFile = file;
             gz.ReadCompressedFile();
-            // Incremented from parallel threads without synchronization, so the count can lag and
-            // the percent may stop short of 100.
-            zipCounter++;
+            // Incremented from parallel threads, hence Interlocked.
+            System.Threading.Interlocked.Increment(ref zipCounter);
             int pcent = (int)(((float)zipCounter / totalZipFiles) * 100);
             this.Invoke((MethodInvoker)delegate {
                 ts1PB.Value = pcent;
@@ -330,9 +330,10 @@ namespace FASTqProcessor
             int lp_length = LinkerPrimers[0].Length;
             int rp_length = ReversePrimers[0].Length;
             Tuple<string, int> direction;
-            // Opened in append mode, so running again into the same folder duplicates reads.
+            // Created anew by the first file of this run that goes to it and appended to by the
+            // rest, so running again into the same folder does not duplicate reads.
             string outSeqFileName = Path.Combine(diOutput.FullName, fileName.Replace("-", "."));
-            StreamWriter swOut = new StreamWriter(outSeqFileName, true);
+            StreamWriter swOut = new StreamWriter(outSeqFileName, !mothurFiles.Add(outSeqFileName));
             swOut.NewLine = "\n";
             foreach (DataRow r in dt.Rows)
             {
@@ -428,9 +429,9 @@ namespace FASTqProcessor
             {
                 foreach (string lp in LinkerPrimers)
                 {
-                    // This Substring has no length guard, so a read shorter than offset plus
-                    // linker length throws.
-                    if (ArrayDifference.ArrayDiffCount(lp, seq.Substring(i, lp.Length)) <= 2)
+                    // A read shorter than offset plus linker length is not tested, as for the
+                    // reverse primers below.
+                    if (seq.Length - i >= lp.Length && ArrayDifference.ArrayDiffCount(lp, seq.Substring(i, lp.Length)) <= 2)
                     {
                         direction = "fwd";
                         found = i;

@@ -76,9 +76,8 @@ namespace FASTqProcessor
         }
 
         /// <summary>
-        /// Opens an append-mode gzip writer pair for every barcode, header row included. Because
-        /// the files are appended, a rerun adds a new gzip member after the existing data rather
-        /// than replacing it.
+        /// Opens a gzip writer pair for every barcode, header row included. The files are created
+        /// anew, so a rerun replaces the existing data rather than adding a gzip member after it.
         /// </summary>
         public void SetBCData()
         {
@@ -99,8 +98,8 @@ namespace FASTqProcessor
                     Q1paths.Ext +
                     ".gz";
 
-                tmpBC.R1OutFS = File.Open(tmpPath, FileMode.Append);
-                tmpBC.R2OutFS = File.Open(tmpPath2, FileMode.Append);
+                tmpBC.R1OutFS = File.Open(tmpPath, FileMode.Create);
+                tmpBC.R2OutFS = File.Open(tmpPath2, FileMode.Create);
                 tmpBC.R1Comp = new GZipStream(tmpBC.R1OutFS, CompressionMode.Compress);
                 tmpBC.R2Comp = new GZipStream(tmpBC.R2OutFS, CompressionMode.Compress);
                 tmpBC.R1OutSW = new StreamWriter(tmpBC.R1Comp);
@@ -117,6 +116,9 @@ namespace FASTqProcessor
         {
             bool success = false;
             string matchedRead = "";
+            // Taken before the try, so the finally releases only a lock that is held and an error
+            // opening the files reaches the caller.
+            locker.AcquireWriterLock(Int32.MaxValue);
             try
             {
                 SetBCData();
@@ -135,10 +137,6 @@ namespace FASTqProcessor
                 R1IdxOut.sw.NewLine = "\n";
                 R2IdxOut.sw.NewLine = "\n";
 
-                // Acquired inside the try, so the finally releases it even when opening the files
-                // throws before this line. If that happens, ReleaseWriterLock is called without
-                // holding the lock and throws, hiding the original exception.
-                locker.AcquireWriterLock(Int32.MaxValue);
                 for (int i = 0; i < lstR1Seq.Count; i++)
                 {
                     string seqOut = null;
@@ -146,8 +144,6 @@ namespace FASTqProcessor
                     string barcodeKey_R1 = null;
                     foreach (Barcode bc_R1 in lstBarcode)
                     {
-                        // Every read must be at least as long as the barcode, or the Substring
-                        // calls below throw.
                         int seqOffSet = bc_R1.BarcodeSequence.Length;
 
                         // R1 and R2 are paired by list index, so both lists must have the same
@@ -160,11 +156,11 @@ namespace FASTqProcessor
                                 lstR2Seq[i].SeqDef, "Mismatch Error");
                             continue;
                         }
-                        if (lstR1Seq[i].SeqData.Substring(0, seqOffSet) == bc_R1.BarcodeSequence)
+                        if (lstR1Seq[i].SeqData.StartsWith(bc_R1.BarcodeSequence))
                         {
                             matchedRead += "R1";
                         }
-                        if (lstR2Seq[i].SeqData.Substring(0, seqOffSet) == bc_R1.BarcodeSequence)
+                        if (lstR2Seq[i].SeqData.StartsWith(bc_R1.BarcodeSequence))
                         {
                             matchedRead += "R2";
                         }
@@ -198,12 +194,11 @@ namespace FASTqProcessor
                                 bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqComment);
                                 bc_R1.R1OutSW.WriteLine(qualOut);
 
+                                // The R2 mate carries no barcode and is written as it was read.
                                 bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqHeader);
-                                // The trimmed R1 bases are written into the R2 sample file as
-                                // well, under the R2 header.
-                                bc_R1.R2OutSW.WriteLine(seqOut);
+                                bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqData);
                                 bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqComment);
-                                bc_R1.R2OutSW.WriteLine(qualOut);
+                                bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqQuality);
 
                                 R1IdxOut.sw.WriteLine(lstR1Seq[i].SeqHeader);
                                 R1IdxOut.sw.WriteLine(lstR1Seq[i].Barcode);
@@ -244,21 +239,21 @@ namespace FASTqProcessor
                                 qualOut = lstR2Seq[i].SeqQuality;
                                 qualOut = qualOut.Substring(seqOffSet);
 
-                                // The R2 read matched here, so the sequence, quality and index key
-                                // come from R2 while the headers still come from each list.
+                                // The R2 read matched here, so the trimmed sequence, quality and
+                                // index key come from R2; the R1 mate is written as it was read.
                                 barcodeKey_R1 = lstR2Seq[i].SeqQuality.Substring(0, seqOffSet);
 
                                 bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqHeader);
-                                bc_R1.R1OutSW.WriteLine(seqOut);
+                                bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqData);
                                 bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqComment);
-                                bc_R1.R1OutSW.WriteLine(qualOut);
+                                bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqQuality);
 
                                 bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqHeader);
                                 bc_R1.R2OutSW.WriteLine(seqOut);
                                 bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqComment);
                                 bc_R1.R2OutSW.WriteLine(qualOut);
 
-                                R2IdxOut.sw.WriteLine(lstR1Seq[i].SeqHeader);
+                                R2IdxOut.sw.WriteLine(lstR2Seq[i].SeqHeader);
                                 R2IdxOut.sw.WriteLine(lstR1Seq[i].Barcode);
                                 R2IdxOut.sw.WriteLine(lstR1Seq[i].SeqComment);
                                 R2IdxOut.sw.WriteLine(barcodeKey_R1);
@@ -299,9 +294,18 @@ namespace FASTqProcessor
 
                                 barcodeKey_R1 = lstR1Seq[i].SeqQuality.Substring(0, seqOffSet);
 
-                                // This overwrites the R1-derived values above, so both sample
-                                // files receive R2's trimmed bases and quality, and both index
-                                // records get R2's barcode qualities.
+                                // R1's trimmed read and barcode quality are written before the
+                                // values are taken again from R2 for its own sample and index files.
+                                bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqHeader);
+                                bc_R1.R1OutSW.WriteLine(seqOut);
+                                bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqComment);
+                                bc_R1.R1OutSW.WriteLine(qualOut);
+
+                                R1IdxOut.sw.WriteLine(lstR1Seq[i].SeqHeader);
+                                R1IdxOut.sw.WriteLine(lstR1Seq[i].Barcode);
+                                R1IdxOut.sw.WriteLine(lstR1Seq[i].SeqComment);
+                                R1IdxOut.sw.WriteLine(barcodeKey_R1);
+
                                 seqOut = lstR2Seq[i].SeqData;
                                 seqOut = seqOut.Substring(seqOffSet);
 
@@ -310,20 +314,10 @@ namespace FASTqProcessor
 
                                 barcodeKey_R1 = lstR2Seq[i].SeqQuality.Substring(0, seqOffSet);
 
-                                bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqHeader);
-                                bc_R1.R1OutSW.WriteLine(seqOut);
-                                bc_R1.R1OutSW.WriteLine(lstR1Seq[i].SeqComment);
-                                bc_R1.R1OutSW.WriteLine(qualOut);
-
                                 bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqHeader);
                                 bc_R1.R2OutSW.WriteLine(seqOut);
                                 bc_R1.R2OutSW.WriteLine(lstR2Seq[i].SeqComment);
                                 bc_R1.R2OutSW.WriteLine(qualOut);
-
-                                R1IdxOut.sw.WriteLine(lstR1Seq[i].SeqHeader);
-                                R1IdxOut.sw.WriteLine(lstR1Seq[i].Barcode);
-                                R1IdxOut.sw.WriteLine(lstR1Seq[i].SeqComment);
-                                R1IdxOut.sw.WriteLine(barcodeKey_R1);
 
                                 R2IdxOut.sw.WriteLine(lstR2Seq[i].SeqHeader);
                                 R2IdxOut.sw.WriteLine(lstR2Seq[i].Barcode);
@@ -347,20 +341,16 @@ namespace FASTqProcessor
 
                 foreach (Barcode bc in lstBarcode)
                 {
-                    // The row whose sequence is the literal column title is skipped here. Its
-                    // streams were still opened by SetBCData and are left open.
-                    if (bc.BarcodeSequence != "BarcodeSequence")
-                    {
-                        // Writer, then gzip, then file: closing the GZipStream writes the gzip
-                        // trailer, which must happen before the underlying file closes.
-                        bc.R1OutSW.Close();
-                        bc.R1Comp.Close();
-                        bc.R1OutFS.Close();
+                    // Every barcode's streams are closed, the header row's too, since SetBCData
+                    // opened them all. Writer, then gzip, then file: closing the GZipStream writes
+                    // the gzip trailer, which must happen before the underlying file closes.
+                    bc.R1OutSW.Close();
+                    bc.R1Comp.Close();
+                    bc.R1OutFS.Close();
 
-                        bc.R2OutSW.Close();
-                        bc.R2Comp.Close();
-                        bc.R2OutFS.Close();
-                    }     
+                    bc.R2OutSW.Close();
+                    bc.R2Comp.Close();
+                    bc.R2OutFS.Close();
                 }
                 success = true;
             }

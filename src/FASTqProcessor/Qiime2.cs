@@ -108,8 +108,8 @@ namespace FASTqProcessor
                         Q2paths.Ext +
                         ".gz";
 
-                    tmpBC.R1OutFS = File.Open(tmpPath, FileMode.Append);
-                    tmpBC.R2OutFS = File.Open(tmpPath2, FileMode.Append);
+                    tmpBC.R1OutFS = File.Open(tmpPath, FileMode.Create);
+                    tmpBC.R2OutFS = File.Open(tmpPath2, FileMode.Create);
                     tmpBC.R1Comp = new GZipStream(tmpBC.R1OutFS, CompressionMode.Compress);
                     tmpBC.R2Comp = new GZipStream(tmpBC.R2OutFS, CompressionMode.Compress);
                     tmpBC.R1OutSW = new StreamWriter(tmpBC.R1Comp);
@@ -210,11 +210,11 @@ namespace FASTqProcessor
                         }
                         // A header row whose literal sequence matches the start of a read would
                         // hit its null writers here.
-                        if (lstR1Seq[i].SeqData.Substring(0, seqOffSet) == bc.BarcodeSequence)
+                        if (lstR1Seq[i].SeqData.StartsWith(bc.BarcodeSequence))
                         {
                             matchedRead += "R1";
                         }
-                        if (lstR2Seq[i].SeqData.Substring(0, seqOffSet) == bc.BarcodeSequence)
+                        if (lstR2Seq[i].SeqData.StartsWith(bc.BarcodeSequence))
                         {
                             matchedRead += "R2";
                         }

@@ -88,17 +88,16 @@ namespace FASTqProcessor
                 foreach (string rp in lstRevPrimers)
                 {
                     // This loop is needed because there may be more than 1 sequence with rev primer attached.
-                    for (int i = 0; i < seqWidth; i++)
+                    for (int i = 0; i < seqWidth && i + rp.Length <= Seq.SeqData.Length; i++)
                     {
-                        // Uses rp.Length while the cut below uses RevLength; primers of unequal
-                        // length make these disagree.
+                        // The match and the cut both use the matched primer's own length.
                         tempRev = Seq.SeqData.Substring(i, rp.Length);
                         if (tempRev == rp)
                         {
                             sb.Append(Seq.SeqHeader + "\n");
-                            sb.Append(Seq.SeqData.Substring(i + RevLength) + "\n");
+                            sb.Append(Seq.SeqData.Substring(i + rp.Length) + "\n");
                             sb.Append(Seq.SeqComment + "\n");
-                            sb.Append(Seq.SeqQuality.Substring(i + RevLength) + "\n");
+                            sb.Append(Seq.SeqQuality.Substring(i + rp.Length) + "\n");
                             revFound = true;
                             break;
                         }
@@ -148,7 +147,8 @@ namespace FASTqProcessor
                 // the search on the shorter read.
                 if (seq.Length > RevLength + 6)
                 {
-                    while (counter <= 6)
+                    // A hit on the seventh and last shift gets one more pass, where it is taken.
+                    while (counter <= 6 || revFound)
                     {
                         counter++;
                         if (!revFound)
@@ -162,8 +162,7 @@ namespace FASTqProcessor
                         }
                         else
                         {
-                            // Output happens on the loop pass after the hit, so a hit on the
-                            // seventh and last shift is never appended.
+                            // Output happens on the loop pass after the hit.
                             sb.Append(Seq.SeqHeader + "\n");
                             sb.Append(seq + "\n");
                             sb.Append(Seq.SeqComment + "\n");
@@ -216,7 +215,7 @@ namespace FASTqProcessor
                         if(tempRev == rp)
                         {
                             revFound = true;
-                            Result = Tuple.Create(tempSeq.Substring(i + RevLength), tempQual.Substring(i + RevLength), revFound);
+                            Result = Tuple.Create(tempSeq.Substring(i + rp.Length), tempQual.Substring(i + rp.Length), revFound);
                             break;
                         }
                     }
@@ -312,7 +311,7 @@ namespace FASTqProcessor
                         if(tempRev == rp)
                         {
                             revFound = true;
-                            _Result = Tuple.Create(tempSeq.Substring(i + RevLength), tempQual.Substring(i + RevLength), revFound);
+                            _Result = Tuple.Create(tempSeq.Substring(i + rp.Length), tempQual.Substring(i + rp.Length), revFound);
                             break;
                         }
                     }
@@ -422,7 +421,8 @@ namespace FASTqProcessor
                 int counter = 0;
                 if(seq.Length > RevLength + 6)
                 {
-                    while(counter <= 6)
+                    // A hit on the seventh and last shift gets one more pass, where it is taken.
+                    while(counter <= 6 || revFound)
                     {
                         counter++;
                         if(!revFound)
@@ -492,7 +492,7 @@ namespace FASTqProcessor
                             {
                                 // With a 100 base read, a 10 base primer and a hit at i = 3, the
                                 // first 87 bases are kept.
-                                stopper = Seq.Length - (i + RevLength);
+                                stopper = Seq.Length - (i + rp.Length);
                                 revFound = true;
                                 Result = Tuple.Create(Seq.Substring(0, stopper), Qual.Substring(0, stopper), revFound);
                                 break;
@@ -526,18 +526,19 @@ namespace FASTqProcessor
                 }
                 if(!revFound)
                 {
-                    string _seq = tempData;
+                    // The fallback runs the forward helper on the reverse complement, so what it
+                    // leaves is the length of the read kept from the front, as in the searches above.
+                    string _seq = RevAndComp.ReverseAndComplement(tempData);
                     string _qual = tempQual;
                     int counter = 0;
                     if(_seq.Length > RevLength + 6)
                     {
-                        while(counter <= 6)
+                        // A hit on the seventh and last shift gets one more pass, where it is taken.
+                        while(counter <= 6 || revFound)
                         {
                             counter++;
                             if(!revFound)
                             {
-                                // This fallback uses the forward helper, so it trims from the
-                                // front rather than the end like the searches above.
                                 Result = RemoveReversePrimer(_seq.Substring(1), _qual.Substring(1), lstRevPrimers, counter);
                                 _seq = Result.Item1;
                                 _qual = Result.Item2;
@@ -545,14 +546,13 @@ namespace FASTqProcessor
                             }
                             else
                             {
-                                tempData = _seq;
-                                tempQual = _qual;
+                                tempData = Seq.Substring(0, _seq.Length);
+                                tempQual = Qual.Substring(0, _qual.Length);
                                 break;
                             }
                         }
-                        // Built from tempData, which holds the shifted read only if the hit came
-                        // before the last pass; otherwise the original strings are returned with
-                        // revFound possibly true.
+                        // Built from tempData, which holds the trimmed read when a primer was
+                        // found and the original strings otherwise.
                         Result = Tuple.Create(tempData, tempQual, revFound);
                     }
                 }

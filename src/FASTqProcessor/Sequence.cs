@@ -124,12 +124,11 @@ namespace FASTqProcessor
 
             if (tmp.Length == 1)
             {
-                // Assumes the line holds at least one '/'; without it tmp has one element and
-                // reading tmp[1] throws IndexOutOfRangeException.
+                // A line with no '/' leaves FlowCellID null.
                 tmp = line.Split(new char[] { '/' });
                 newSeqID = new SeqID();
                 newSeqID.InstName = (String)(tmp[0]);
-                newSeqID.FlowCellID = (String)(tmp[1]);
+                newSeqID.FlowCellID = (String)(tmp.ElementAtOrDefault(1));
 
                 SeqDef = line;
             }
@@ -334,7 +333,9 @@ namespace FASTqProcessor
             dtBcSeqs.Columns.Add("barcode", typeof(String));
             int bclen = dtMetadata.Rows[0].Field<String>("BarcodeSequence").Length;
             int lplen = LPList[0].Length;
+            // Reads shorter than barcode plus primer cannot carry both and are skipped.
             var query = from seq in dtFastq.AsEnumerable()
+                        where seq.Field<string>("seq").Length >= bclen + lplen
                         join bc in dtMetadata.AsEnumerable()
                         on seq.Field<string>("seq").Substring(0, bclen) equals bc.Field<string>("BarcodeSequence")
                         join lp in LPList

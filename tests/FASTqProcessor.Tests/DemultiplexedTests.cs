@@ -32,9 +32,9 @@ namespace FASTqProcessor.Tests
             return project;
         }
 
-        static Driver Load(string project, string mapping)
+        static Driver Load(string project, string mapping, Driver d = null)
         {
-            Driver d = new Driver();
+            d = d ?? new Driver();
             d.OnModal = Driver.Choose(project);
             d.Click("btnMulti_Input_ProfFolder_Click");
             d.OnModal = Driver.Choose(Path.Combine(project, mapping));
@@ -72,7 +72,7 @@ namespace FASTqProcessor.Tests
         {
             using (Driver d = Load(Project(), "map.txt"))
             {
-                Assert.Equal(new[] { "S-2_L001-ds.2", "S-1_L001-ds.1" }, SampleList(d));
+                Assert.Equal(new[] { "S-1_L001-ds.1", "S-2_L001-ds.2" }, SampleList(d));
                 Assert.Equal(new[] { "S.1", "S.2" }, d.Form.dtMapping.Rows.Cast<DataRow>().Select(r => r["#SampleID"]));
                 Assert.Equal(2, d.Form.folderCount);
             }
@@ -84,7 +84,7 @@ namespace FASTqProcessor.Tests
             string project = Project();
             using (Driver d = Load(project, "map.xlsx"))
             {
-                Assert.Equal(new[] { "S-2_L001-ds.2", "S-1_L001-ds.1" }, SampleList(d));
+                Assert.Equal(new[] { "S-1_L001-ds.1", "S-2_L001-ds.2" }, SampleList(d));
                 // The empty row is gone and the first row cleaned; CleanRange leaves the last
                 // row and column as they are.
                 Assert.Equal(new[] { "#SampleID", "BarcodeSequence", "LinkerPrimerSequence", "BarcodeName", "ReversePrimer", "ProjectName", "Description" },
@@ -100,17 +100,26 @@ namespace FASTqProcessor.Tests
         public void ExecuteMothur_UnpacksAndCutsThePrimersAsTheBoxesSay()
         {
             string project = Project();
+            string other = Project();
+            // A read shorter than the linker is written as it is.
+            Data.WriteGz(Path.Combine(project, "FASTQ_Generation", "S-1_L001-ds.1", "S-1_S21_L001_R1_001.fastq.gz"),
+                Data.Record(Data.Head(1, 1), Data.LinkerSeq + Data.Body(1)) + Data.Record(Data.Head(3, 1), "ACGT"));
             using (Driver d = Load(project, "map.txt"))
             {
                 d.Check("chkMulti_Output_Rev", false);
+                // A second run replaces the first one's files; a run on another project then
+                // counts its own unpacked files.
                 Execute(d, true);
+                Execute(d, true);
+                Execute(Load(other, "map.txt", d), true);
             }
+            Assert.Equal(Data.Body(2), File.ReadAllLines(Path.Combine(other, "mothur", "S.2_S1_L001_R1_001.fastq"))[1]);
             string mothur = Path.Combine(project, "mothur");
             Assert.True(File.Exists(Path.Combine(project, "FASTQ_Generation", "S-1_L001-ds.1", "S-1_S21_L001_R1_001.fastq")));
             Assert.Equal(new[] { "S.1_S1_L001_R1_001.fastq", "S.1_S1_L001_R2_001.fastq", "S.2_S1_L001_R1_001.fastq", "S.2_S1_L001_R2_001.fastq" },
                 Directory.GetFiles(mothur).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
             string q = Data.Qual(Data.LinkerSeq.Length + 60);
-            Assert.Equal(new[] { Data.Head(1, 1), Data.Body(1), "+", q.Substring(Data.LinkerSeq.Length) },
+            Assert.Equal(new[] { Data.Head(1, 1), Data.Body(1), "+", q.Substring(Data.LinkerSeq.Length), Data.Head(3, 1), "ACGT", "+", Data.Qual(4) },
                 File.ReadAllLines(Path.Combine(mothur, "S.1_S1_L001_R1_001.fastq")));
             Assert.Equal("TT" + Data.RevSeq + Data.Body(12), File.ReadAllLines(Path.Combine(mothur, "S.2_S1_L001_R2_001.fastq"))[1]);
         }

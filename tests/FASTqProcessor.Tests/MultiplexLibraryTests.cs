@@ -44,9 +44,9 @@ namespace FASTqProcessor.Tests
         }
 
         /// <summary>Picks the R1 file and the mapping file through their browse buttons.</summary>
-        internal static Driver Load(string r1File)
+        internal static Driver Load(string r1File, Driver d = null)
         {
-            Driver d = new Driver();
+            d = d ?? new Driver();
             d.OnModal = Driver.Choose(r1File);
             d.Click("BtnR1PathClick");
             d.OnModal = Driver.Choose(Path.Combine(Path.GetDirectoryName(r1File), "map.txt"));
@@ -130,6 +130,9 @@ namespace FASTqProcessor.Tests
                 Assert.Equal(4, d.Get<System.Collections.Generic.List<string>>("LinkerPrimers").Count);
                 Assert.Contains(Data.LinkerSeq, d.Get<System.Collections.Generic.List<string>>("LinkerPrimers"));
                 Assert.Equal(24, d.Get<System.Collections.Generic.List<string>>("ReversePrimers").Count);
+                // Read again, the mapping gives the same samples, not each one twice.
+                d.Call("ReadBarcodeFile");
+                Assert.Equal(new[] { "S-1", "S-2" }, d.Form.barcodeID.sampleList.Select(s => s.SampleID));
             }
         }
 
@@ -154,7 +157,7 @@ namespace FASTqProcessor.Tests
                 Execute(d, true);
                 Assert.Equal(shown, d.Messages.Count);
             }
-            Assert.Equal(Data.RevSeq + Data.Body(4), Data.Lines(Out(Path.Combine(dir, "mothur"), 1, 2))[1]);
+            Assert.Equal(Data.Pad + Data.RevSeq + Data.Body(4), Data.Lines(Out(Path.Combine(dir, "mothur"), 1, 2))[1]);
         }
 
         [Theory]
@@ -163,9 +166,13 @@ namespace FASTqProcessor.Tests
         public void ExecuteMothurPairedEnd_WritesEachSamplesReadsIndexFilesAndCounts(bool gz)
         {
             string dir = Data.NewDir();
-            using (Driver d = Load(PairedInput(dir, gz)))
+            string r1 = PairedInput(dir, gz);
+            using (Driver d = Load(r1))
             {
                 Execute(d, true);
+                // A second run into the same folder, after Reset, replaces the first one's files.
+                d.Click("btnReset_Click");
+                Execute(Load(r1, d), true);
                 Assert.Empty(d.Messages.Where(m => m != "Open"));
             }
             string mothur = Path.Combine(dir, "mothur");
@@ -173,7 +180,7 @@ namespace FASTqProcessor.Tests
             // The barcoded read, less barcode and linker, goes to R1; its mate, less the reverse
             // primer, to R2. Pair 2 carries its barcode on R2, so its mates swap.
             Assert.Equal(Rec(Data.Head(1, 1), Data.Body(1), q87.Substring(Front)), Data.Lines(Out(mothur, 1, 1)));
-            Assert.Equal(Rec(Data.Head(1, 2), Data.Body(4), q80.Substring(Rev)), Data.Lines(Out(mothur, 1, 2)));
+            Assert.Equal(Rec(Data.Head(1, 2), Data.Body(4), Data.Qual(Data.Pad.Length + 80).Substring(Data.Pad.Length + Rev)), Data.Lines(Out(mothur, 1, 2)));
             Assert.Equal(Rec(Data.Head(2, 2), Data.Body(5), q87.Substring(Front)), Data.Lines(Out(mothur, 2, 1)));
             Assert.Equal(Rec(Data.Head(2, 1), Data.Body(2), q80.Substring(Rev)), Data.Lines(Out(mothur, 2, 2)));
             string idx = Path.Combine(mothur, "IndexFiles");
@@ -182,7 +189,8 @@ namespace FASTqProcessor.Tests
             Assert.Equal(Rec(Data.Head(1, 2), BC1, q80.Substring(0, 8)).Concat(Rec(Data.Head(2, 1), BC2, q80.Substring(0, 8))),
                 Data.Lines(Path.Combine(idx, "R2Index.fastq")));
             Assert.Equal(new[] { "BARCODE\tACGTACGT\tNONE\tS-1", "BARCODE\tTGCATGCA\tNONE\tS-2" }, Data.Lines(Path.Combine(idx, "oligos.oligos")));
-            Assert.Equal(new[] { "Barcodes\tR1 Seqs\t\tR2 Seqs", "ACGTACGT\t1\t\t1", "TGCATGCA\t1\t\t1" }, Data.Lines(Path.Combine(mothur, "Results.txt")));
+            // Results.txt gets a block from each run.
+            Assert.Equal(new[] { "Barcodes\tR1 Seqs\t\tR2 Seqs", "ACGTACGT\t1\t\t1", "TGCATGCA\t1\t\t1" }, Data.Lines(Path.Combine(mothur, "Results.txt")).Skip(3));
         }
 
         [Fact]
@@ -198,7 +206,7 @@ namespace FASTqProcessor.Tests
             string mothur = Path.Combine(dir, "mothur");
             string q87 = Data.Qual(87);
             Assert.Equal(Rec(Data.Head(1, 1), BC1 + Data.Body(1), q87.Substring(0, 8) + q87.Substring(Front)), Data.Lines(Out(mothur, 1, 1)));
-            Assert.Equal(Data.RevSeq + Data.Body(4), Data.Lines(Out(mothur, 1, 2))[1]);
+            Assert.Equal(Data.Pad + Data.RevSeq + Data.Body(4), Data.Lines(Out(mothur, 1, 2))[1]);
         }
 
         [Fact]
@@ -234,7 +242,7 @@ namespace FASTqProcessor.Tests
             Assert.Equal(Data.Mapping.Split('\n').Where(l => l != ""), Data.Lines(Path.Combine(q2, "sample-metadata.tsv")));
             Assert.Equal(Rec(Data.Head(1, 1), Data.Body(1), q87.Substring(Front)).Concat(Rec(Data.Head(2, 2), Data.Body(5), q87.Substring(Front))),
                 Data.ReadGz(Path.Combine(seqs, "forward.fastq.gz")));
-            Assert.Equal(Rec(Data.Head(1, 2), Data.Body(4), q80.Substring(Rev)).Concat(Rec(Data.Head(2, 1), Data.Body(2), q80.Substring(Rev))),
+            Assert.Equal(Rec(Data.Head(1, 2), Data.Body(4), Data.Qual(Data.Pad.Length + 80).Substring(Data.Pad.Length + Rev)).Concat(Rec(Data.Head(2, 1), Data.Body(2), q80.Substring(Rev))),
                 Data.ReadGz(Path.Combine(seqs, "reverse.fastq.gz")));
             Assert.Equal(Rec(Data.Head(1, 1), BC1, q87.Substring(0, 8)).Concat(Rec(Data.Head(2, 2), BC2, q87.Substring(0, 8))),
                 Data.ReadGz(Path.Combine(seqs, "barcodes.fastq.gz")));
@@ -253,10 +261,11 @@ namespace FASTqProcessor.Tests
                 Assert.Empty(d.Messages.Where(m => m != "Open"));
             }
             string seqs = Path.Combine(dir, "qiime2", "emp-single-end-sequences");
-            string q = Data.Qual(Front + 60 + Rev);
+            string q = Data.Qual(Front + 60 + Rev + Data.Pad.Length);
             string tail = remRP ? "" : RevAndComp.ReverseAndComplement(Data.RevSeq);
-            string qual = q.Substring(Front, 60 + tail.Length);
-            Assert.Equal(Rec(Data.Head(1, 1) + "_fwd", Data.Body(1) + tail, qual).Concat(Rec(Data.Head(2, 1) + "_fwd", Data.Body(2) + tail, qual)),
+            string tail2 = remRP ? "" : tail + Data.Pad;
+            Assert.Equal(Rec(Data.Head(1, 1) + "_fwd", Data.Body(1) + tail, q.Substring(Front, 60 + tail.Length))
+                .Concat(Rec(Data.Head(2, 1) + "_fwd", Data.Body(2) + tail2, q.Substring(Front, 60 + tail2.Length))),
                 Data.ReadGz(Path.Combine(seqs, "sequences.fastq.gz")));
             Assert.Equal(Rec(Data.Head(1, 1) + "_fwd", BC1, q.Substring(0, 8)).Concat(Rec(Data.Head(2, 1) + "_fwd", BC2, q.Substring(0, 8))),
                 Data.ReadGz(Path.Combine(seqs, "barcodes.fastq.gz")));

@@ -30,27 +30,45 @@ namespace FASTqProcessor.Tests
             q.Q1paths.Ext = ".fastq";
             q.lstBarcode.Add(new Barcode { SampleId = "S1", BarcodeSequence = "ACGTACGT" });
             q.lstBarcode.Add(new Barcode { SampleId = "S2", BarcodeSequence = "TGCATGCA" });
-            // Pair 1 carries S1's barcode on R1, pair 2 S2's on R2.
+            // Pair 1 carries S1's barcode on R1, pair 2 S2's on R2, pair 3 S1's on both; pair 4 is
+            // shorter than a barcode.
             q.lstR1Seq.Add(Read(Data.Head(1, 1), "ACGTACGT" + Data.Body(1)));
             q.lstR2Seq.Add(Read(Data.Head(1, 2), Data.Body(2)));
             q.lstR1Seq.Add(Read(Data.Head(2, 1), Data.Body(3)));
             q.lstR2Seq.Add(Read(Data.Head(2, 2), "TGCATGCA" + Data.Body(4)));
+            q.lstR1Seq.Add(Read(Data.Head(3, 1), "ACGTACGT" + Data.Body(5)));
+            q.lstR2Seq.Add(Read(Data.Head(3, 2), "ACGTACGT" + Data.Body(6)));
+            q.lstR1Seq.Add(Read(Data.Head(4, 1), "ACG"));
+            q.lstR2Seq.Add(Read(Data.Head(4, 2), "ACG"));
 
-            Assert.True(q.WriteSequences());
-
-            string q68 = Data.Qual(68);
             string qiime1 = Path.Combine(dir, "qiime1");
-            Assert.Equal(new[] { Data.Head(1, 1), Data.Body(1), "+", q68.Substring(8) }, Data.ReadGz(Path.Combine(qiime1, "S1_R1.fastq.gz")));
+            Assert.True(q.WriteSequences());
+            // A second run replaces the first one's files.
+            long size = new FileInfo(Path.Combine(qiime1, "S1_R1.fastq.gz")).Length;
+            Assert.True(q.WriteSequences());
+            Assert.Equal(size, new FileInfo(Path.Combine(qiime1, "S1_R1.fastq.gz")).Length);
+
+            string q68 = Data.Qual(68), q60 = Data.Qual(60);
+            // The barcoded read loses its barcode; its mate is written as it was read.
+            Assert.Equal(new[] { Data.Head(1, 1), Data.Body(1), "+", q68.Substring(8), Data.Head(3, 1), Data.Body(5), "+", q68.Substring(8) },
+                Data.ReadGz(Path.Combine(qiime1, "S1_R1.fastq.gz")));
+            Assert.Equal(new[] { Data.Head(1, 2), Data.Body(2), "+", q60, Data.Head(3, 2), Data.Body(6), "+", q68.Substring(8) },
+                Data.ReadGz(Path.Combine(qiime1, "S1_R2.fastq.gz")));
+            Assert.Equal(new[] { Data.Head(2, 1), Data.Body(3), "+", q60 }, Data.ReadGz(Path.Combine(qiime1, "S2_R1.fastq.gz")));
             Assert.Equal(new[] { Data.Head(2, 2), Data.Body(4), "+", q68.Substring(8) }, Data.ReadGz(Path.Combine(qiime1, "S2_R2.fastq.gz")));
-            Assert.Equal(new[] { Data.Head(1, 1), "ACGTACGT", "+", q68.Substring(0, 8), Data.Head(2, 1), "TGCATGCA", "+", q68.Substring(0, 8) },
-                Data.ReadGz(Path.Combine(qiime1, "R1Index.fastq.gz")));
-            Assert.Equal(new[] { Data.Head(1, 2), "ACGTACGT", "+", q68.Substring(0, 8), Data.Head(2, 1), "TGCATGCA", "+", q68.Substring(0, 8) },
-                Data.ReadGz(Path.Combine(qiime1, "R2Index.fastq.gz")));
+            Assert.Equal(new[] { Data.Head(1, 1), "ACGTACGT", "+", q68.Substring(0, 8), Data.Head(2, 1), "TGCATGCA", "+", q68.Substring(0, 8),
+                Data.Head(3, 1), "ACGTACGT", "+", q68.Substring(0, 8) }, Data.ReadGz(Path.Combine(qiime1, "R1Index.fastq.gz")));
+            Assert.Equal(new[] { Data.Head(1, 2), "ACGTACGT", "+", q68.Substring(0, 8), Data.Head(2, 2), "TGCATGCA", "+", q68.Substring(0, 8),
+                Data.Head(3, 2), "ACGTACGT", "+", q68.Substring(0, 8) }, Data.ReadGz(Path.Combine(qiime1, "R2Index.fastq.gz")));
 
             string plain = Path.Combine(dir, "plain.fastq");
             File.WriteAllText(plain, Data.Record(Data.Head(1, 1), Data.Body(1)));
             Assert.True(q.WriteGZFile(plain, "copy.fastq"));
             Assert.Equal(File.ReadAllLines(plain), Data.ReadGz(Path.Combine(qiime1, "copy.fastq.gz")));
+
+            // Without the qiime1 folder, the error opening the files reaches the caller.
+            q.Q1paths.OutPath = Data.NewDir();
+            Assert.Throws<DirectoryNotFoundException>(() => q.WriteSequences());
         }
 
         [Theory]
@@ -65,8 +83,9 @@ namespace FASTqProcessor.Tests
             {
                 reads.Columns.Add(c, typeof(string));
             }
-            string[] seqs = { "TGCATGCA" + Data.LinkerSeq + Data.Body(1), Data.Body(2), "ACGTACGT" + Data.LinkerSeq + Data.Body(3) };
-            for (int i = 0; i < 3; i++)
+            // The last read is shorter than barcode and linker.
+            string[] seqs = { "TGCATGCA" + Data.LinkerSeq + Data.Body(1), Data.Body(2), "ACGTACGT" + Data.LinkerSeq + Data.Body(3), "ACGTACGT" };
+            for (int i = 0; i < 4; i++)
             {
                 reads.Rows.Add(Data.Head(i, 1), seqs[i], "+", Data.Qual(seqs[i].Length), "read" + i);
             }

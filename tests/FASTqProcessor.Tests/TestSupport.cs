@@ -30,6 +30,12 @@ namespace FASTqProcessor.Tests
         public const string LinkerSeq = "GTGCCAGCAGCCGCGGTAA";
         public const string RevSeq = "GGACTACAAGGGTATCTAAT";
 
+        /// <summary>
+        /// 26 bases: a reverse primer this far into a read is found only on the seventh and last
+        /// shifted retry, after the 20 first start positions were searched.
+        /// </summary>
+        public static readonly string Pad = Body(9).Substring(0, 26);
+
         public static string NewDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "fqp-" + Guid.NewGuid().ToString("N"));
@@ -60,15 +66,18 @@ namespace FASTqProcessor.Tests
         }
 
         /// <summary>
-        /// Pair 1 has sample S-1's barcode on R1, pair 2 sample S-2's on R2, pair 3 none. Each mate
-        /// of a barcoded read starts with the reverse primer.
+        /// A first pair whose mates' headers differ, then pair 1 with sample S-1's barcode on R1,
+        /// pair 2 sample S-2's on R2, pair 3 none. Each mate of a barcoded read has the reverse
+        /// primer, pair 1's after Pad.
         /// </summary>
         public static string[] PairedReads()
         {
-            string r1 = Record(Head(1, 1), "ACGTACGT" + LinkerSeq + Body(1)) +
+            string r1 = Record(Head(9, 1), Body(7)) +
+                Record(Head(1, 1), "ACGTACGT" + LinkerSeq + Body(1)) +
                 Record(Head(2, 1), RevSeq + Body(2)) +
                 Record(Head(3, 1), Body(3));
-            string r2 = Record(Head(1, 2), RevSeq + Body(4)) +
+            string r2 = Record(Head(8, 2), Body(8)) +
+                Record(Head(1, 2), Pad + RevSeq + Body(4)) +
                 Record(Head(2, 2), "TGCATGCA" + LinkerSeq + Body(5)) +
                 Record(Head(3, 2), Body(6));
             return new[] { r1, r2 };
@@ -76,14 +85,14 @@ namespace FASTqProcessor.Tests
 
         /// <summary>
         /// Reads of one file: S-1 and S-2 with the reverse primer's reverse complement at the 3'
-        /// end, and one read with no barcode.
+        /// end, S-2's followed by Pad, and one read with no barcode and a plain name.
         /// </summary>
         public static string SingleReads()
         {
             string tail = RevAndComp.ReverseAndComplement(RevSeq);
             return Record(Head(1, 1), "ACGTACGT" + LinkerSeq + Body(1) + tail) +
-                Record(Head(2, 1), "TGCATGCA" + LinkerSeq + Body(2) + tail) +
-                Record(Head(3, 1), Body(3));
+                Record(Head(2, 1), "TGCATGCA" + LinkerSeq + Body(2) + tail + Pad) +
+                Record("@read3", Body(3));
         }
 
         public static void WriteGz(string path, string text)

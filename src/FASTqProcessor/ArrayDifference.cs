@@ -33,15 +33,13 @@ namespace FASTqProcessor
         public static float ArrayPercentage(string source, string target)
         {
             // returns:  percentage difference as float
-            float funcReturnValue = ((float)ArrayDiffCount(source, target) / (float)source.Length) * 100;
-            return funcReturnValue;
+            return ((float)ArrayDiffCount(source, target) / source.Length) * 100;
         }
 
         public static float MatchingPercentage(string source, string target)
         {
             // returns:  percentage of match as float
-            float funcReturnValue = 100 - ArrayPercentage(source, target);
-            return funcReturnValue;
+            return 100 - ArrayPercentage(source, target);
         }
 
     }

@@ -31,7 +31,6 @@ namespace FASTqProcessor
         /// </summary>
         public ReturnData TestSequenceForBarcode(string Seq)
         {
-            List<string> primers = new List<string>();
             ReturnData data = new ReturnData();
             
 
@@ -63,7 +62,6 @@ namespace FASTqProcessor
 
         private ReturnData BarcodeTest(string Seq)
         {
-            List<string> primers = new List<string>();
             // sampleList must hold at least one sample, and all forward barcodes are assumed to be
             // this first sample's length.
             var fbarcodeLength = sampleList[0].fwdBarcode.Length;
@@ -88,7 +86,6 @@ namespace FASTqProcessor
             else
             {
                 // single barcoded
-                primers.Add(testForFrowardBarcode(Seq));
                 data.fwdBarcode = testForFrowardBarcode(Seq);
                 data.revBarcode = "";
                 if (!string.IsNullOrEmpty(data.fwdBarcode))
@@ -260,15 +257,11 @@ namespace FASTqProcessor
             char[] charint = seq.ToCharArray();
             Array.Reverse(charint);
             string revseq = new string(charint);
-            string midRev = null;
-            string finalRev = null;
             // Temporary letters keep earlier swaps from being undone, since a direct A->T then
             // T->A would send every base back. Bases other than ACGT, such as N, pass through only
             // reversed.
-            midRev = revseq.Replace('A', 'Q').Replace('C', 'X').Replace('G', 'Y').Replace('T', 'Z');
-            finalRev = midRev.Replace('Q', 'T').Replace('X', 'G').Replace('Y', 'C').Replace('Z', 'A');
-
-            return finalRev;
+            string midRev = revseq.Replace('A', 'Q').Replace('C', 'X').Replace('G', 'Y').Replace('T', 'Z');
+            return midRev.Replace('Q', 'T').Replace('X', 'G').Replace('Y', 'C').Replace('Z', 'A');
         }   // private string RevAndComp
 
         /// <summary>

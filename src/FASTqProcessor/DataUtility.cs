@@ -120,7 +120,7 @@ namespace FASTqProcessor
             }
             catch(Exception e)
             {
-                MessageBox.Show(e.Message.ToString());
+                MessageBox.Show(e.Message);
             }
             finally
             {

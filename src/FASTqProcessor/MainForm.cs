@@ -1109,9 +1109,6 @@ namespace FASTqProcessor
         {
             bool goodRun = false;
             debug.Method = "ReadDataFiles";
-            List<Sample> IdxRecs = new List<Sample>();
-            string R1ID = null;
-            string R2ID = null;
 
             int barcodeLength = lstBarcode[0].BarcodeSequence.Length;
             int primerlength = lstBarcode[0].LinkerPrimerSequence.Length;
@@ -1260,7 +1257,7 @@ namespace FASTqProcessor
                     lngR2Pos++;
                     // Progress is the share of pairs processed so far. The UI is updated only when
                     // the whole percent rises, which keeps Invoke calls to at most about 100.
-                    pcent = (int)(((float)lngR2Pos / (float)lngR1Length) * 100);
+                    pcent = (int)(((float)lngR2Pos / lngR1Length) * 100);
                     if (pcent > pcLast)
                     {
                         this.Invoke(new MethodInvoker(delegate {
@@ -1289,8 +1286,6 @@ namespace FASTqProcessor
         {
             bool goodRun = false;
             debug.Method = "ReadDataFiles";
-            List<Sample> IdxRecs = new List<Sample>();
-            string R1ID = null;
 
             // Lengths come from the first mapping row, so every sample is assumed to have the same
             // barcode and primer lengths.
@@ -1354,7 +1349,7 @@ namespace FASTqProcessor
                     }
                     // Uses count before it is incremented, so the bar tops out one record short of
                     // 100.
-                    pcent = (int)(((float)count / (float)lngR1Length) * 100);
+                    pcent = (int)(((float)count / lngR1Length) * 100);
                     if (pcent > pcLast)
                     {
                         this.Invoke(new MethodInvoker(delegate
@@ -2118,7 +2113,6 @@ namespace FASTqProcessor
             // deleted once compression finishes.
             FileStream fsZipFile = new FileStream(fileIn + ".gz", FileMode.Create);
             FileStream fsInFile = new FileStream(fileIn, FileMode.Open);
-            StreamReader krInFile = new StreamReader(fsInFile);
             GZipStream zwFile = new GZipStream(fsZipFile, CompressionMode.Compress);
             fsInFile.CopyTo(zwFile);
             zwFile.Close();

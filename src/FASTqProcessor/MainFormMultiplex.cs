@@ -256,60 +256,42 @@ namespace FASTqProcessor
         {
             string mhrfilename;
             string[] fileParts;
-            DataTable dtTotalData = new DataTable("multiplexData");
-            dtTotalData.Columns.Add("header", typeof(string));
-            dtTotalData.Columns.Add("seq", typeof(string));
-            dtTotalData.Columns.Add("comment", typeof(string));
-            dtTotalData.Columns.Add("qual", typeof(string));
             foreach (DirectoryInfo di in lstFastqDirs)
             {
-                Action pbAction = null;
+                DirectoryInfo[] diSubs = di.GetDirectories();
+                int total = diSubs.Length;
+                int count = 0;
+                int pcent = 0;
+                foreach (DirectoryInfo d in diSubs)
                 {
-                    DirectoryInfo[] diSubs = di.GetDirectories();
-                    int total = diSubs.Length;
-                    int count = 0;
-                    int pcent = 0;
-                    foreach (DirectoryInfo d in diSubs)
+                    foreach (FileInfo fi in d.GetFiles("*_R?_*.fastq"))
                     {
-                        // The sample ID is the part of the folder name before the first
-                        // underscore.
-                        string samID = d.Name.Split('_')[0];
-                        string samFolder = d.FullName;
-                        foreach (FileInfo fi in d.GetFiles("*_R?_*.fastq"))
+                        if (!fi.Name.StartsWith("merge"))
                         {
-                            if (!fi.Name.StartsWith("merge"))
+                            var dtTemp = DataUtility.ParseFastQToDataTable(fi.FullName);
+                            fileParts = fi.Name.Split('_');
+                            // The output name forces the sample number to "S1" by dropping the
+                            // second part. "A-1_S23_L001_R1_001.fastq" becomes
+                            // "A-1_S1_L001_R1_001.fastq", then "A.1_S1_..." after the dash
+                            // swap.
+                            mhrfilename = string.Format("{0}_S1_{1}", fileParts[0],
+                                string.Join("_", fileParts, 2, fileParts.Length - 2));
+                            if (outType == OutputType.Mothur)
                             {
-                                var dtTemp = DataUtility.ParseFastQToDataTable(fi.FullName);
-                                fileParts = fi.Name.Split('_');
-                                // The output name forces the sample number to "S1" by dropping the
-                                // second part. "A-1_S23_L001_R1_001.fastq" becomes
-                                // "A-1_S1_L001_R1_001.fastq", then "A.1_S1_..." after the dash
-                                // swap.
-                                mhrfilename = string.Format("{0}_S1_{1}", fileParts[0],
-                                    string.Join("_", fileParts, 2, fileParts.Length - 2));
-                                if (outType == OutputType.Mothur)
-                                {
-                                    WriteMothurData(dtTemp, mhrfilename);
-                                }
-                                else
-                                {
-                                    WriteQiimeData(dtTemp, mhrfilename);
-                                }
-                                dtTemp.Dispose();
+                                WriteMothurData(dtTemp, mhrfilename);
                             }
-                        }
-                        pcent = (int)(((float)++count/total) * 100);
-                        if (pbAction ==null)
-                        {
-                            void actionbody()
+                            else
                             {
-                                ts1PB.Value = pcent;
-                                this.Refresh();
+                                WriteQiimeData(dtTemp, mhrfilename);
                             }
-                            pbAction = actionbody;                            
+                            dtTemp.Dispose();
                         }
-                        this.Invoke(pbAction);
                     }
+                    pcent = (int)(((float)++count/total) * 100);
+                    this.Invoke((MethodInvoker)delegate {
+                        ts1PB.Value = pcent;
+                        this.Refresh();
+                    });
                 }
             }
         }
@@ -497,7 +479,6 @@ namespace FASTqProcessor
         private void ZipQiime2Files()
         {
             int cntr = 0; //counter
-            Action pbAction = null;
             // Assumes the demux folder that InitializeWriters created exists; all FASTQ files in
             // it are gzipped and the originals deleted.
             var diQiimeRoot = diQiime2.GetDirectories("demux")[0];
@@ -508,16 +489,10 @@ namespace FASTqProcessor
             {
                 ZipQiime2(fi.FullName);
                 pcent = (int)(((float)++cntr / total) * 100);
-                if (pbAction == null)
-                {
-                    void actionbody()
-                    {
-                        ts1PB.Value = pcent;
-                        this.Refresh();
-                    }
-                    pbAction = actionbody;
-                }
-                this.Invoke(pbAction);
+                this.Invoke((MethodInvoker)delegate {
+                    ts1PB.Value = pcent;
+                    this.Refresh();
+                });
             }
         }
 #endregion

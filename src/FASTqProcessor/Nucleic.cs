@@ -146,8 +146,6 @@ namespace FASTqProcessor
         /// </summary>
         public List<string> BuildReplacementSequences(string sequence)
         {
-            // Only lstBadSequences is returned; this list stays empty.
-            List<string> lstReplacementSequences = new List<string>();
             List<string> lstBadSequences = new List<string>();
             List<string> tmp = new List<string>();
             List<Tuple<string, int>> lstBadChars = GetBadChars(sequence);

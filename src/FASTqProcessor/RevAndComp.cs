@@ -14,19 +14,15 @@ namespace FASTqProcessor
             // Reverses by char, which for plain A, C, G and T data is one base per char.
             char[] arrayString = forwardString.ToCharArray();
             Array.Reverse(arrayString);
-            string revString = new string(arrayString);
-            return revString;
+            return new string(arrayString);
         }
 
         public static string ComplimentString(string sequenceString)
         {
-            string IntermQuote = null;
-            string complement = null;
             // Goes through placeholder letters so an A turned into T is not turned back into A;
             // any other letters, including lowercase and N, pass through unchanged.
-            IntermQuote = sequenceString.Replace('A', 'Q').Replace('C', 'X').Replace('G', 'Y').Replace('T', 'Z');
-            complement = IntermQuote.Replace('Q', 'T').Replace('X', 'G').Replace('Y', 'C').Replace('Z', 'A');
-            return complement;
+            string intermediate = sequenceString.Replace('A', 'Q').Replace('C', 'X').Replace('G', 'Y').Replace('T', 'Z');
+            return intermediate.Replace('Q', 'T').Replace('X', 'G').Replace('Y', 'C').Replace('Z', 'A');
         }
 
         public static string ReverseAndComplement(string sequenceString)

@@ -127,8 +127,8 @@ namespace FASTqProcessor
                 // A line with no '/' leaves FlowCellID null.
                 tmp = line.Split(new char[] { '/' });
                 newSeqID = new SeqID();
-                newSeqID.InstName = (String)(tmp[0]);
-                newSeqID.FlowCellID = (String)(tmp.ElementAtOrDefault(1));
+                newSeqID.InstName = tmp[0];
+                newSeqID.FlowCellID = tmp.ElementAtOrDefault(1);
 
                 SeqDef = line;
             }
@@ -136,9 +136,9 @@ namespace FASTqProcessor
             {
 
                 newSeqID = new SeqID();
-                newSeqID.InstName = (String)(tmp[0]);
-                newSeqID.XCoord = (String)(tmp[1]);
-                newSeqID.YCoord = (String)(tmp[2]);
+                newSeqID.InstName = tmp[0];
+                newSeqID.XCoord = tmp[1];
+                newSeqID.YCoord = tmp[2];
 
                 // SeqDef is rebuilt with colons, so a header that used spaces still gives a
                 // colon-joined key.
@@ -147,17 +147,17 @@ namespace FASTqProcessor
             else if (tmp.Length == 11) //casava 1.8 read with full seq def
             {
                 newSeqID = new SeqID();
-                newSeqID.InstName = (String)(tmp[0]);
-                newSeqID.RunID = (String)(tmp[1]);
-                newSeqID.FlowCellID = (String)(tmp[2]);
-                newSeqID.FlowCellLane = (String)(tmp[3]);
-                newSeqID.TileNumber = (String)(tmp[4]);
-                newSeqID.XCoord = (String)(tmp[5]);
-                newSeqID.YCoord = (String)(tmp[6]);
-                newSeqID.PrMem = (String)(tmp[7]);
-                newSeqID.Filtered = (String)(tmp[8]);
-                newSeqID.CtrlBits = (String)(tmp[9]);
-                newSeqID.IdxSeq = (String)(tmp[10]);
+                newSeqID.InstName = tmp[0];
+                newSeqID.RunID = tmp[1];
+                newSeqID.FlowCellID = tmp[2];
+                newSeqID.FlowCellLane = tmp[3];
+                newSeqID.TileNumber = tmp[4];
+                newSeqID.XCoord = tmp[5];
+                newSeqID.YCoord = tmp[6];
+                newSeqID.PrMem = tmp[7];
+                newSeqID.Filtered = tmp[8];
+                newSeqID.CtrlBits = tmp[9];
+                newSeqID.IdxSeq = tmp[10];
 
                 // Only the first seven fields go into SeqDef; fields 8 to 11 are left out, so two
                 // reads that differ only there share a SeqDef.

@@ -378,8 +378,8 @@ namespace FASTqProcessor
                         tempRev = Seq.SeqData.Substring(i, rp.Length);
                         if(tempRev == rp)
                         {
-                            // Cuts by the matched primer's own length, unlike the overloads above
-                            // that use the first primer's length.
+                            // Cuts by the matched primer's own length, as the near-match search
+                            // below does too.
                             tempData = tempData.Substring(rp.Length + i);
                             tempQual = tempQual.Substring(rp.Length + i);
                             revFound = true;

@@ -8,7 +8,7 @@ namespace FASTqProcessor
         public static int ArrayDiffCount(string string1, string string2)
         {
             // returns: number of differences between equal-length strings 
-            int funcReturnValue = 0;
+            int diffCount = 0;
 
             char[] array1 = string1.ToCharArray();
             char[] array2 = string2.ToCharArray();
@@ -19,11 +19,11 @@ namespace FASTqProcessor
             {
                 if (array1[i] != array2[i])
                 {
-                    funcReturnValue += 1;
+                    diffCount += 1;
                 } 
             }
 
-            return funcReturnValue;
+            return diffCount;
         }
 
         /// <summary>

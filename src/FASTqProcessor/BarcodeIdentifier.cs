@@ -271,7 +271,7 @@ namespace FASTqProcessor
         public static int ArrayDiffCount(string string1, string string2, int threshold)
         {
             // returns: number of differences between unequal-length strings 
-            int funcReturnValue = 0;
+            int diffCount = 0;
 
             char[] array1 = string1.ToCharArray();
             char[] array2 = string2.ToCharArray();
@@ -281,10 +281,10 @@ namespace FASTqProcessor
                 {
                     if (array1[i] != array2[i])
                     {
-                        funcReturnValue += 1;
+                        diffCount += 1;
                     }
                     // if more differences than allowed break out
-                    if (funcReturnValue > threshold)
+                    if (diffCount > threshold)
                     {
                         break;
                     }
@@ -296,17 +296,17 @@ namespace FASTqProcessor
                 {
                     if (array1[i] != array2[i])
                     {
-                        funcReturnValue += 1;
+                        diffCount += 1;
                     }
                     // if more differences than allowed break out
-                    if (funcReturnValue > threshold)
+                    if (diffCount > threshold)
                     {
                         break;
                     }
                 }
             }
 
-            return funcReturnValue;
+            return diffCount;
         }   // public static int ArrayDiffCount
 
         public struct ReturnData

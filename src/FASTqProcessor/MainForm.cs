@@ -861,8 +861,8 @@ namespace FASTqProcessor
                 Nucleic nt = new Nucleic();
                 FileInfo fi = new FileInfo(txBCFile.Text);
                 string inputExt = fi.Extension;
-                string x = null;
-                string y = null;
+                string linkerPrimer = null;
+                string reversePrimer = null;
                 LinkerPrimers = new List<string>();  //used in Mothur
                 ReversePrimers = new List<string>();
                 lstBarcode.Clear();
@@ -919,18 +919,18 @@ namespace FASTqProcessor
                         }
                     }
 
-                    x = dtMetadata.Rows[0].Field<string>("LinkerPrimerSequence");
-                    y = dtMetadata.Rows[0].Field<string>("ReversePrimer");
+                    linkerPrimer = dtMetadata.Rows[0].Field<string>("LinkerPrimerSequence");
+                    reversePrimer = dtMetadata.Rows[0].Field<string>("ReversePrimer");
                     strProjectName = dtMetadata.Rows[0].Field<string>("ProjectName");
                     // LinkerPrimers was just reset, so this is always true here.
                     if (LinkerPrimers.Count == 0)
                     {
-                        LinkerPrimers = nt.BuildReplacementSequences(x); //used for Mothur
+                        LinkerPrimers = nt.BuildReplacementSequences(linkerPrimer); //used for Mothur
                         barcodeID.linkerPrimerList = LinkerPrimers;
                     }
                     // With no reverse primer, the reverse-trim option is disabled unless the user
                     // chooses to send an email request.
-                    if (string.IsNullOrEmpty(y))
+                    if (string.IsNullOrEmpty(reversePrimer))
                     {
                         string strMsg = "The mapping file does not include the reverse primer.\n";
                         strMsg += "Would you like to send a request for the reverse primer for this project to PribeVio?";
@@ -939,7 +939,7 @@ namespace FASTqProcessor
                             string strMessage = string.Format("Please send the reverse primer for the project below:{0}Project: {1}{0}LInkerPrimer: {2}{0}Barcode: {3}",
                                 "\v",
                                 strProjectName,
-                                x,
+                                linkerPrimer,
                                 dtMetadata.Rows[0].Field<string>("BarcodeSequence"));
                             Process email = new Process();
                             email.StartInfo.FileName = "mailto:info@sequencing-lab.example?subject=Needed Reverse Primer&body=" + strMessage;
@@ -1005,20 +1005,20 @@ namespace FASTqProcessor
             else
             {
                 DirectoryInfo project = new DirectoryInfo(paths.OutPath);
-                string qiimeFile;
+                string qiimePath;
                 DirectoryInfo q2Folder = null;
 
                 q2Paths = new Paths();
 
-                qiimeFile = Path.Combine(project.FullName, "qiime2");
+                qiimePath = Path.Combine(project.FullName, "qiime2");
                 
-                if (Directory.Exists(qiimeFile))
+                if (Directory.Exists(qiimePath))
                 {
-                    q2Folder = new DirectoryInfo(qiimeFile);
+                    q2Folder = new DirectoryInfo(qiimePath);
                 }
                 else
                 {
-                    q2Folder = Directory.CreateDirectory(qiimeFile);
+                    q2Folder = Directory.CreateDirectory(qiimePath);
                 }
 
                 string q2metafile = q2Folder.FullName + "\\sample-metadata.tsv";
@@ -1036,7 +1036,7 @@ namespace FASTqProcessor
                 if (pairedEnd)
                 {
 
-                        diOutput = Directory.CreateDirectory(qiimeFile + "\\emp-paired-end-sequences");
+                        diOutput = Directory.CreateDirectory(qiimePath + "\\emp-paired-end-sequences");
                         q2Paths.R1File = txtR1Path.Text;
                         q2Paths.R2File = txtR2Path.Text;
                         q2Paths.OutR1File = diOutput.FullName + "\\forward.fastq";
@@ -1044,7 +1044,7 @@ namespace FASTqProcessor
                 }
                 else
                 {
-                        diOutput = Directory.CreateDirectory(qiimeFile + "\\emp-single-end-sequences");
+                        diOutput = Directory.CreateDirectory(qiimePath + "\\emp-single-end-sequences");
                         q2Paths.R1File = txtR1Path.Text;
                         q2Paths.OutR1File = diOutput.FullName + "\\sequences.fastq";
                 }
@@ -1173,8 +1173,8 @@ namespace FASTqProcessor
                 FileStream fR2 = File.Open(paths.SrcPath + "\\" + paths.R2File.Replace(".gz", ""), FileMode.Open);
                 BufferedStream bsR1 = new BufferedStream(fR1, 4096);
                 BufferedStream bsR2 = new BufferedStream(fR2, 4096);
-                StreamReader swR1 = new StreamReader(bsR1);
-                StreamReader swR2 = new StreamReader(bsR2);
+                StreamReader srR1 = new StreamReader(bsR1);
+                StreamReader srR2 = new StreamReader(bsR2);
 
                 debug.Section = "Run through lines";
                 debug.LinNo = "27";
@@ -1189,16 +1189,16 @@ namespace FASTqProcessor
                 // the reads past its end return null and the loop throws.
                 for (int count = 0; count < lngR1Length; count++)
                 {
-                    string line1 = swR1.ReadLine();
-                    string line1R2 = swR2.ReadLine();
+                    string line1 = srR1.ReadLine();
+                    string line1R2 = srR2.ReadLine();
                     Sequence seqR1 = Sequence.MakeSeq(line1, "R1");
                     Sequence seqR2 = Sequence.MakeSeq(line1R2, "R2");
-                    seqR1 = Sequence.CheckForBarcode(seqR1, swR1.ReadLine(), lstBarcode, LinkerPrimers);
-                    seqR1.SeqComment = swR1.ReadLine();
-                    seqR1.SeqQuality = swR1.ReadLine();
-                    seqR2 = Sequence.CheckForBarcode(seqR2, swR2.ReadLine(), lstBarcode, LinkerPrimers);
-                    seqR2.SeqComment = swR2.ReadLine();
-                    seqR2.SeqQuality = swR2.ReadLine();
+                    seqR1 = Sequence.CheckForBarcode(seqR1, srR1.ReadLine(), lstBarcode, LinkerPrimers);
+                    seqR1.SeqComment = srR1.ReadLine();
+                    seqR1.SeqQuality = srR1.ReadLine();
+                    seqR2 = Sequence.CheckForBarcode(seqR2, srR2.ReadLine(), lstBarcode, LinkerPrimers);
+                    seqR2.SeqComment = srR2.ReadLine();
+                    seqR2.SeqQuality = srR2.ReadLine();
                     // Assumes every read is at least as long as the first sample's barcode.
                     // Shorter quality strings make Substring throw and stop the whole run.
                     seqR1.BCQuality = seqR1.SeqQuality.Substring(0, barcodeLength);
@@ -1268,8 +1268,8 @@ namespace FASTqProcessor
                     }
                 }
                 goodRun = true;
-                swR1.Close();
-                swR2.Close();
+                srR1.Close();
+                srR2.Close();
                 bsR1.Close();
                 bsR2.Close();
                 fR1.Close();
@@ -1320,7 +1320,7 @@ namespace FASTqProcessor
                 }
                 FileStream fR1 = File.Open(filepath, FileMode.Open);
                 BufferedStream bsR1 = new BufferedStream(fR1, 4096);
-                StreamReader swR1 = new StreamReader(bsR1);
+                StreamReader srR1 = new StreamReader(bsR1);
                 StreamWriter swOutput = new StreamWriter(paths.OutPath + "\\mothur\\" + dtMetadata.Rows[0].Field<string>("ProjectName") + ".fastq");
                 swOutput.NewLine = "\n";
                 debug.Section = "Run through lines";
@@ -1329,11 +1329,11 @@ namespace FASTqProcessor
                 // the project rather than one file per sample.
                 for (int count = 0; count < lngR1Length; count++)
                 {
-                    string line1 = swR1.ReadLine();
+                    string line1 = srR1.ReadLine();
                     Sequence seqR1 = Sequence.MakeSeq(line1, "R1");
-                    seqR1 = Sequence.CheckForBarcode(seqR1, swR1.ReadLine(), dtMetadata, LinkerPrimers);
-                    seqR1.SeqComment = swR1.ReadLine();
-                    seqR1.SeqQuality = swR1.ReadLine();
+                    seqR1 = Sequence.CheckForBarcode(seqR1, srR1.ReadLine(), dtMetadata, LinkerPrimers);
+                    seqR1.SeqComment = srR1.ReadLine();
+                    seqR1.SeqQuality = srR1.ReadLine();
                     debug.Section = "Run through barcodes";
                     debug.LinNo = "43";
                     if (seqR1.hasBarcode)
@@ -1361,7 +1361,7 @@ namespace FASTqProcessor
                     }
                 }
                 goodRun = true;
-                swR1.Close();
+                srR1.Close();
                 bsR1.Close();
                 fR1.Close();
                 swOutput.Close();
@@ -1783,8 +1783,8 @@ namespace FASTqProcessor
             BufferedStream bsR1 = new BufferedStream(fsR1);
             BufferedStream bsR2 = new BufferedStream(fsR2);
 
-            StreamReader krR1 = new StreamReader(bsR1);
-            StreamReader krR2 = new StreamReader(bsR2);
+            StreamReader srR1 = new StreamReader(bsR1);
+            StreamReader srR2 = new StreamReader(bsR2);
 
             Sequence seqR1 = new Sequence();
             Sequence seqR2 = new Sequence();
@@ -1799,24 +1799,24 @@ namespace FASTqProcessor
 
             // The loop runs until R1 ends. R2 must have at least as many records, or a null header
             // throws on Split.
-            while (!krR1.EndOfStream)
+            while (!srR1.EndOfStream)
             {
-                samR1.seqID =  krR1.ReadLine();
-                samR2.seqID = krR2.ReadLine();
-                string newString = samR1.seqID.Split(' ')[0];
-                samR1.rawSeq = krR1.ReadLine();
-                samR2.rawSeq = krR2.ReadLine();
+                samR1.seqID =  srR1.ReadLine();
+                samR2.seqID = srR2.ReadLine();
+                string r1SeqDef = samR1.seqID.Split(' ')[0];
+                samR1.rawSeq = srR1.ReadLine();
+                samR2.rawSeq = srR2.ReadLine();
                 seqR1data = samR1.rawSeq;
                 seqR2data = samR2.rawSeq;
-                samR1.line3 = krR1.ReadLine();
-                samR2.line3 = krR2.ReadLine();
-                samR1.qualVals = krR1.ReadLine();
-                samR2.qualVals = krR2.ReadLine();
+                samR1.line3 = srR1.ReadLine();
+                samR2.line3 = srR2.ReadLine();
+                samR1.qualVals = srR1.ReadLine();
+                samR2.qualVals = srR2.ReadLine();
                 qualR1data = samR1.qualVals;
                 qualR2data = samR2.qualVals;
                 // Mates are matched by the header text before the first space. Any pair that
                 // differs is skipped; its four lines are read above, so later records stay in step.
-                if (newString == samR2.seqID.Split(' ')[0])
+                if (r1SeqDef == samR2.seqID.Split(' ')[0])
                 {
                     // R1 is tested first. R2 is tested only when R1 has no barcode.
                     barcodeID.returnData = barcodeID.TestSequenceForBarcode(seqR1data);
@@ -1932,8 +1932,8 @@ namespace FASTqProcessor
             qiime2.swForeward.Close();
             qiime2.swReverse.Close();
             qiime2.swBarcode.Close();
-            krR1.Close();
-            krR2.Close();
+            srR1.Close();
+            srR2.Close();
             bsR1.Close();
             bsR2.Close();
             fsR1.Close();
@@ -1971,18 +1971,18 @@ namespace FASTqProcessor
 
             FileStream fsR1 = new FileStream(txtR1Path.Text, FileMode.Open);
             BufferedStream bsR1 = new BufferedStream(fsR1);
-            StreamReader krR1 = new StreamReader(bsR1);
+            StreamReader srR1 = new StreamReader(bsR1);
 
             Sequence seqR1 = new Sequence();
             Sequence seqBC = new Sequence();
             Sample samR1 = new Sample();
-            while (!krR1.EndOfStream)
+            while (!srR1.EndOfStream)
             {
                 bool foundit = false;
-                samR1.seqID = krR1.ReadLine();
-                samR1.rawSeq = krR1.ReadLine();
-                samR1.line3 = krR1.ReadLine();
-                samR1.qualVals = krR1.ReadLine();
+                samR1.seqID = srR1.ReadLine();
+                samR1.rawSeq = srR1.ReadLine();
+                samR1.line3 = srR1.ReadLine();
+                samR1.qualVals = srR1.ReadLine();
                 // Rows are tried in mapping order and the first barcode-plus-linker prefix wins,
                 // so a barcode that is a prefix of another can claim that sample's reads.
                 foreach (DataRow r in qiime2.dtMetaData.Rows)
@@ -2086,7 +2086,7 @@ namespace FASTqProcessor
                     pcLast = pcent;
                 }
             }
-            krR1.Close();
+            srR1.Close();
             bsR1.Close();
             fsR1.Close();
             qiime2.swForeward.Close();

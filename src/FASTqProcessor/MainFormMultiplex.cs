@@ -141,13 +141,13 @@ namespace FASTqProcessor
         {
             // One struct is reused, but it is a value type, so each Add stores a copy. gzFiles is
             // replaced on every pass, so the lists stay separate.
-            GZFiles diTemp;
-            diTemp = new GZFiles();
+            GZFiles samGZFiles;
+            samGZFiles = new GZFiles();
             int ctr = 0;
             List<MyListBoxItem> lstLBItems = new List<MyListBoxItem>();
             lstMulti_Input_SamFolders.DisplayMember = "Text";
             lstMulti_Input_SamFolders.ValueMember = "Value";
-            diTemp.projectName = diProject.FullName;
+            samGZFiles.projectName = diProject.FullName;
             // Only top-level folders whose names start with "FASTQ" are scanned; each subfolder
             // counts as one sample.
             lstFastqDirs = diProject.GetDirectories("FASTQ*").ToList();
@@ -158,13 +158,13 @@ namespace FASTqProcessor
                 foreach (DirectoryInfo sd in diSubs)
                 {
                     ctr++;
-                    diTemp.samFolder = sd.FullName;
-                    diTemp.gzFiles = new List<string>();
+                    samGZFiles.samFolder = sd.FullName;
+                    samGZFiles.gzFiles = new List<string>();
                     foreach (FileInfo fi in sd.GetFiles("*.gz"))
                     {
-                        diTemp.gzFiles.Add(fi.FullName);
+                        samGZFiles.gzFiles.Add(fi.FullName);
                     }
-                    lstGZFiles.Add(diTemp);
+                    lstGZFiles.Add(samGZFiles);
                     lstLBItems.Add(new MyListBoxItem { Text = sd.Name, Value = sd.FullName });
                 }
             }

@@ -882,14 +882,14 @@ namespace FASTqProcessor
                 }
                 else if (inputExt == ".txt")
                 {
-                    bool revpriexist = false;
+                    bool revBarcodeExists = false;
                     dtMetadata = DataUtility.ParseTabFileToDataTable(txBCFile.Text, "MetaData", new List<string>(), true);
                     dtMetadata = CheckMetaFields(dtMetadata);
                     foreach (DataColumn dc in dtMetadata.Columns)
                     {
                         if (dc.ColumnName == "ReverseBarcodeSequence")
                         {
-                            revpriexist = true;
+                            revBarcodeExists = true;
                         }
                     }
                     // Set to 2 on the shared identifier; its use is inside BarcodeIdentifier.
@@ -899,7 +899,7 @@ namespace FASTqProcessor
                     barcodeID.sampleList.Clear();
                     foreach (DataRow r in dtMetadata.Rows)
                     {
-                        if (revpriexist)
+                        if (revBarcodeExists)
                         {
                             barcodeID.sampleList.Add(new BarcodeIdentifier.Sample
                             {
@@ -1407,27 +1407,23 @@ namespace FASTqProcessor
                 }
                 string bcidata;
                 string idxFile = paths.OutPath + "\\mothur\\IndexFiles\\oligos.oligos";
+                // oligos.oligos is also created anew, so repeated runs leave no duplicate
+                // BARCODE lines in it.
+                FileStream fBC = File.Open(idxFile, FileMode.Create);
+                StreamWriter swBCID = new StreamWriter(fBC);
+                swBCID.NewLine = "\n";
+                foreach (Barcode bc1 in lstBarcode)
                 {
-                    // oligos.oligos is also created anew, so repeated runs leave no duplicate
-                    // BARCODE lines in it.
-                    FileStream fBC = File.Open(idxFile, FileMode.Create);
+                    // Skips a row whose value equals the column name, which guards against
+                    // a header row that was read in as data.
+                    if (bc1.BarcodeSequence != "BarcodeSequence")
                     {
-                        StreamWriter swBCID = new StreamWriter(fBC);
-                        swBCID.NewLine = "\n";
-                        foreach (Barcode bc1 in lstBarcode)
-                        {
-                            // Skips a row whose value equals the column name, which guards against
-                            // a header row that was read in as data.
-                            if (bc1.BarcodeSequence != "BarcodeSequence")
-                            {
-                                bcidata = "BARCODE\t" + bc1.BarcodeSequence + "\tNONE\t" + bc1.SampleId;
-                                swBCID.WriteLine(bcidata);
-                            }
-                        }
-                        swBCID.Close();
+                        bcidata = "BARCODE\t" + bc1.BarcodeSequence + "\tNONE\t" + bc1.SampleId;
+                        swBCID.WriteLine(bcidata);
                     }
-                    fBC.Close();
                 }
+                swBCID.Close();
+                fBC.Close();
             }
             catch (Exception h)
             {
@@ -1496,8 +1492,6 @@ namespace FASTqProcessor
                 string bcR1file = "";
                 string bcR2file = "";
                 string outFile = "";
-                int ctr = 0;
-                int bclen = lstBarcode.Count;
                 tsLbl.Text = "Writing Results";
                 statusStrip1.Refresh();
                 foreach (Barcode b in lstBarcode)
@@ -1509,7 +1503,6 @@ namespace FASTqProcessor
                         var tmpData = new Tuple<string, long, long>(b.BarcodeSequence,
                             File.ReadLines(bcR1file).Count() / 4, File.ReadLines(bcR2file).Count() / 4);
                         resultFiles.Add(tmpData);
-                        ctr++;
                     }
                 }
 
@@ -1550,7 +1543,6 @@ namespace FASTqProcessor
         {
             char[] bases = { 'A', 'C', 'G', 'T' };
             char[] newbases = LinkerPrimer.ToCharArray();
-            int primerLength = LinkerPrimer.Length;
             List<string> ReturnSequences = new List<string>();
             List<Tuple<string, int>> BadBases = new List<Tuple<string, int>>();
             for (int i = 0; i < LinkerPrimer.Length; i++)

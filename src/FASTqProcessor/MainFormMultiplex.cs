@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using _Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace FASTqProcessor

@@ -461,7 +461,7 @@ namespace FASTqProcessor
         public static Tuple<string, string, bool> RemoveReversePrimer(string Seq, string Qual, List<string> lstRevPrimers, bool rev, bool remRP)
         {
             Tuple<string, string, bool> Result = Tuple.Create(Seq, Qual, false);
-            int stopper, SeqLength, RevLength;
+            int stopper, seqWidth, RevLength;
             bool revFound = false;
             string tempData = Seq;
             string tempQual = Qual;
@@ -471,11 +471,11 @@ namespace FASTqProcessor
                 RevLength = lstRevPrimers[0].Length;
                 if(tempData.Length > RevLength + 20)
                 {
-                    SeqLength = 20;
+                    seqWidth = 20;
                 }
                 else
                 {
-                    SeqLength = Seq.Length - RevLength;
+                    seqWidth = Seq.Length - RevLength;
                 }
                 if(tempData.Length > RevLength)
                 {
@@ -485,7 +485,7 @@ namespace FASTqProcessor
                     string RevString = RevAndComp.ReverseAndComplement(tempData);
                     foreach(string rp in lstRevPrimers)
                     {
-                        for(int i = 0; i < SeqLength; i++)
+                        for(int i = 0; i < seqWidth; i++)
                         {
                             tempRev = RevString.Substring(i, rp.Length);
                             if(tempRev == rp)
@@ -507,7 +507,7 @@ namespace FASTqProcessor
                     {
                         foreach(string revPrimer in lstRevPrimers)
                         {
-                            for(int i = 0; i < SeqLength; i++)
+                            for(int i = 0; i < seqWidth; i++)
                             {
                                 if(ArrayDifference.ArrayDiffCount(RevString.Substring(i, revPrimer.Length), revPrimer) <= 2)
                                 {
